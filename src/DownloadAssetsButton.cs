@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DownloadAssetsButton : MonoBehaviour
+{
+/// <summary>
+/// Starts downloading whatever the last update check queued.
+/// </summary>
+void OnClick()
+{
+    DownloadNewAssets.Download();
+}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitRaceButton : MonoBehaviour
+{
+void OnClick()
+{
+    DataModel.RaceManager.ExitRace();
+}
+}

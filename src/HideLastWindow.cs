@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Скрыть последнее окно по нажатию кнопки.
+/// </summary>
+public class HideLastWindow : MonoBehaviour
+{
+	public TBTap tbTap;
+	public float delay;	
+	
+	/// <summary>
+	/// Hides whichever window is topmost; nothing happens when none is open.
+	/// </summary>
+	public void Hide()
+	{
+        Window last = ME.Windows.GetLastWindow();
+        if (last != null) {
+            last.Hide(delay);
+        }
+	}
+	
+	void OnEnable()
+	{
+		if (tbTap != null) {
+			tbTap.OnTap += OnTap;
+		}
+	}
+	
+	void OnDisable()
+	{
+		if (tbTap != null) {
+			tbTap.OnTap -= OnTap;
+		}
+	}
+	
+	void OnTap(TBTap sender)
+	{
+		Hide();
+	}
+	
+	void OnClick() {
+		Hide();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Carries no data beyond what SerializableClass gives it.
+/// </summary>
+public class PlayerHighcore : SerializableClass
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using ME;   
+
+public class UpgradeModeButton : MonoBehaviour
+{
+    void OnClick()
+    {
+    }
+}

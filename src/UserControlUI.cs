@@ -1,0 +1,24 @@
+using UnityEngine;
+using ME;   
+using Constants = ME.Constants;
+
+public class UserControlUI : MonoBehaviour
+{
+    public Constants.ControllType type;
+
+	/// <summary>
+	/// Keeps this object active only when its control type equals the configured default.
+	/// </summary>
+	void Start ()
+	{
+	    var time = Constants.Default.controllType;
+	    if (time != type)
+		{
+		    this.gameObject.SetActive(false);
+		    return;
+		}
+
+	    this.gameObject.SetActive(true);
+	}
+	
+}
