@@ -4,6 +4,8 @@ using Facebook.MiniJSON;
 
 public class CountryUtils
 {
+	public static string LookupUrl = "http://ip-api.com/json";
+
 	public CountryUtils()
 	{
 	}
@@ -14,7 +16,7 @@ public class CountryUtils
 	/// </summary>
 	public static void GetCountryInformation (Action<Country> callback)
 	{
-		Loom.Download ("http://ip-api.com/json", null, 
+		Loom.Download (LookupUrl, null, 
 			(Result< string > result) => {
 				var country = new Country ();
 				if (!result.HasError) {

@@ -70,7 +70,7 @@ void Parse(string text)
         {
             // Server paths are made absolute; a URL already stored as a PlayerPrefs key counts as
             // downloaded and is skipped.
-            var url = "http://203.0.113.10:3754" + update;
+            var url = HTTPClient.Server + update;
             if (PlayerPrefs.HasKey(url))
             {
                 continue;

@@ -8,6 +8,8 @@ using UnityEngine;
 		
 public class HTTPClient  
 {
+	public static string Server = "http://203.0.113.10:3754";
+
 	public static void Register(string id, Loom.WWWCallback callback)
 	{
 		GetToken(id, token=>{
@@ -19,7 +21,7 @@ public class HTTPClient
 			var dict = PrepareDictionary(token, id);
 			dict.Add("platform", Application.platform.ToString());
 			
-			Loom.Download("http://203.0.113.10:3754/api/register",dict,result=>{
+			Loom.Download(Server+"/api/register",dict,result=>{
 				RaiseCallback(callback,result);
 			});
 		});
@@ -38,7 +40,7 @@ public class HTTPClient
 			var dict = PrepareDictionary( token,uid);
 			dict.Add("payload",payload);
 		
-			Loom.Download("http://203.0.113.10:3754/api/save", dict, result=>{
+			Loom.Download(Server+"/api/save", dict, result=>{
 				RaiseCallback(callback,result);
 			});
 		});
@@ -66,7 +68,7 @@ public class HTTPClient
 			if(!string.IsNullOrEmpty(profileVersion)) dict.Add("version",profileVersion);
 			if(!string.IsNullOrEmpty(facebookID)) dict.Add ("facebookID",facebookID);
 			
-			Loom.Download("http://203.0.113.10:3754/api/profile",dict, result=>{
+			Loom.Download(Server+"/api/profile",dict, result=>{
 				RaiseCallback(callback,result);
 			});
 		});
@@ -83,7 +85,7 @@ public class HTTPClient
 		};
 		
 		GetToken( uid, token => {
-			TokenCallback(uid,token,"http://203.0.113.10:3754/api/highscorePush", callback, options);
+			TokenCallback(uid,token,Server+"/api/highscorePush", callback, options);
 		});
 	}
 
@@ -92,7 +94,7 @@ public class HTTPClient
 		var uid = DataModel.PlayerInfo.UID;
 		
 		GetToken(uid, token => {
-			TokenCallback(uid,token, "http://203.0.113.10:3754/api/highscore", callback);
+			TokenCallback(uid,token, Server+"/api/highscore", callback);
 		});
 	}
 	
@@ -100,7 +102,7 @@ public class HTTPClient
 	{
 		var uid = DataModel.PlayerInfo.UID;
 		GetToken(uid,token=>{
-			TokenCallback(uid,token,"http://203.0.113.10:3754/api/ping",callback);
+			TokenCallback(uid,token,Server+"/api/ping",callback);
 		});
 	}
 	
@@ -115,7 +117,7 @@ public class HTTPClient
 			{"filter",assetString}
 		};
 		GetToken( uid, token => {
-			TokenCallback( uid,token, "http://203.0.113.10:3754/api/assets" , callback, options);
+			TokenCallback( uid,token, Server+"/api/assets" , callback, options);
 		});
 	}
 
@@ -124,7 +126,7 @@ public class HTTPClient
 		var uid = DataModel.PlayerInfo.UID;
 		
 		GetToken(uid, token=>{
-			TokenCallback(uid, token,"http://203.0.113.10:3754/api/load", callback);
+			TokenCallback(uid, token,Server+"/api/load", callback);
 		});
 	}
 	
@@ -140,7 +142,7 @@ public class HTTPClient
 		
 		var options = new Dictionary<string,string> {{"ids",sb.ToString()}};
 		GetToken(uid, token=> {
-			TokenCallback(uid,token,"http://203.0.113.10:3754/api/highscoreFacebook",callback,options);
+			TokenCallback(uid,token,Server+"/api/highscoreFacebook",callback,options);
 		});
 	}
 
@@ -200,7 +202,7 @@ public class HTTPClient
 		
 		dict = new Dictionary<string, string> { {"uid", uid} };
 		
-		Loom.Download("http://203.0.113.10:3754/api/token", dict, callback);
+		Loom.Download(Server+"/api/token", dict, callback);
 	}
 	
 	private static string GetSignature(string token)
