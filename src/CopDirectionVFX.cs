@@ -101,12 +101,12 @@ public class CopDirectionVFX : MonoBehaviour {
 
         // Any setting other than Good gets the Awesome framing.
         switch (Constants.Default.GameCameraSettings) {
-            case Constants.CameraSettings.Good:
+            case Constants.CameraType.FAR:
                 distance = 14.3f;
                 height = 14.3f;
                 break;
             default:
-            case Constants.CameraSettings.Awesome:
+            case Constants.CameraType.NEAR:
                 distance = 9.3f;
                 height = 5.8f;
                 break;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ME;   
-using Constants = ME.Constants;
 
 public class UserControlUI : MonoBehaviour
 {

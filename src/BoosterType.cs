@@ -1,0 +1,9 @@
+/// <summary>
+/// What a race booster multiplies.
+/// </summary>
+public enum BoosterType
+{
+	Health,
+	Money,
+	Scores
+}

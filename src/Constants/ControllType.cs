@@ -1,0 +1,8 @@
+namespace Constants
+{
+	public enum ControllType
+	{
+		WHEEL,
+		KEYS
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>Hides its object once the player is logged in to the game service.</summary>
+public class HideIfLoginedToSocial : MonoBehaviour
+{
+	void Start ()
+	{
+		if (SocialPlayer.IsLogined) {
+			gameObject.SetActive (false);
+		}
+	}
+
+	/// <summary>Starts the tutorial race.</summary>
+	public static void ShowTutorial ()
+	{
+		Loading.sceneName = Constants.Scenes.RACE_TUTORIAL;
+		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone ();
+		DataModel.RaceManager.StartRace ();
+		Loading.LoadLast ();
+	}
+}

@@ -1,0 +1,11 @@
+namespace ME {
+
+	/// <summary>
+	/// Easing curves of ME.Tweener.
+	/// </summary>
+	public enum Ease {
+		Linear,
+		OutExpo
+	}
+
+}

@@ -1,0 +1,9 @@
+public class Participant
+{
+	public string ParticipantId { get; private set; }
+
+	public Participant (string participantId)
+	{
+		ParticipantId = participantId;
+	}
+}

@@ -1,0 +1,10 @@
+public enum PurchaseResult
+{
+	Success,
+	AlreadyInInventory,
+	LowLevel,
+	NotEnoughCash,
+	NotEnoughGold,
+	NotEnoughPremium,
+	WrongType
+}

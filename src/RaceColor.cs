@@ -1,0 +1,9 @@
+/// <summary>
+/// Tier of a mission, from easy to hard.
+/// </summary>
+public enum RaceColor
+{
+	Green,
+	Yellow,
+	Red
+}

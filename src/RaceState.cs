@@ -1,0 +1,10 @@
+public enum RaceState
+{
+	Idle,
+	Playing,
+	Racing,
+	Paused,
+	Killed,
+	Finished,
+	Aborted
+}

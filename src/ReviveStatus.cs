@@ -1,0 +1,6 @@
+public enum ReviveStatus
+{
+	Success,
+	NoGold,
+	AllUsed
+}

@@ -1,0 +1,6 @@
+public enum UserActionStatus
+{
+	Active,
+	Done,
+	Bought
+}
