@@ -48,7 +48,15 @@ public static class FB
 		callback?.Invoke(new FBResult(Json.Serialize(new Dictionary<string, object> { { "id", StandInUserId + "_" + Feeds.Count } })));
 	}
 
-	static Dictionary<string, object> Picture(string id) => new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "https://graph.example/" + id + "/picture.png" }, { "is_silhouette", false } } } };
+	static Dictionary<string, object> Picture(string id) => new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", BlankPicture() }, { "is_silhouette", false } } } };
+
+	// pictures are blank placeholders in the data folder, so fetching them stays on this machine
+	static string BlankPicture()
+	{
+		var file = System.IO.Path.Combine(Application.persistentDataPath, "fb_picture.png");
+		if (!System.IO.File.Exists(file)) System.IO.File.WriteAllBytes(file, new Texture2D(50, 50).EncodeToPNG());
+		return "file://" + file;
+	}
 
 	static FBResult Answer(string query, HttpMethod method, object formData)
 	{
@@ -74,7 +82,7 @@ public static class FB
 			if (fields.Contains("picture")) me["picture"] = Picture(StandInUserId);
 			answer = me;
 		}
-		else if (path.StartsWith("photo_")) answer = new Dictionary<string, object> { { "id", path }, { "source", "https://graph.example/" + path + ".jpg" } };
+		else if (path.StartsWith("photo_")) answer = new Dictionary<string, object> { { "id", path }, { "source", BlankPicture() } };
 		else return new FBResult("", "unsupported request " + query);
 		return new FBResult(Json.Serialize(answer)) { Texture = seg[seg.Length - 1] == "picture" ? new Texture2D(50, 50) : null };
 	}

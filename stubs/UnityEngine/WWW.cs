@@ -89,9 +89,8 @@ namespace UnityEngine
 	// Its content is read by AssetBundle.Reader (bundle bytes, asset name), which another part supplies; without it Load gives null.
 	public class AssetBundle : Object
 	{
-		public static Func<byte[], string, Object> Reader;
 		internal byte[] data;
-		public Object Load(string name) => data == null || Reader == null ? null : Reader(data, name);
+		public Object Load(string name) => data == null ? null : BundleFormat.Read(data, name);
 		public void Unload(bool unloadAllLoadedObjects) { data = null; dead = true; }
 	}
 }
