@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Owns the current race: starts, pauses, finishes and leaves it, and keeps the best run, saved
-/// under Prefs.RACE_MANAGER and pushed to the game server as the player's highscore.
+/// under Prefs.RACE_MANAGER (the finish window pushes the highscore through SocialPlayer).
 /// </summary>
 public class RaceManager
 {
@@ -54,8 +54,7 @@ public class RaceManager
 	}
 
 	/// <summary>
-	/// Finishes the race once (its gold is credited then); a new best run, or one the server has not
-	/// taken yet, is saved and pushed.
+	/// Finishes the race once (its gold is credited then); a new best run is saved.
 	/// </summary>
 	public void FinishRace()
 	{
@@ -65,14 +64,9 @@ public class RaceManager
 			return;
 		}
 		race.Finish();
-		if (bestStats.UpdateStats(race) || !bestStats.saved)
+		if (bestStats.UpdateStats(race))
 		{
 			SaveBestStats();
-			GameServerClient.PushHighscore(race.Id, (int)(float)bestStats.points, DataModel.PersonalizationManager.UserInformation, pushed =>
-			{
-				bestStats.saved = pushed;
-				SaveBestStats();
-			});
 		}
 	}
 

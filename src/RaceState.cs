@@ -1,8 +1,9 @@
+// Idle, Playing and Racing are one state: the callers name the running race by all three.
 public enum RaceState
 {
-	Idle,
 	Playing,
-	Racing,
+	Idle = Playing,
+	Racing = Playing,
 	Paused,
 	Killed,
 	Finished,
