@@ -43,6 +43,7 @@ public class DataModel : MonoBehaviour
 			return;
 		}
 		Instance = this;
+		IsInitialized = false;
 		DontDestroyOnLoad(gameObject);
 
 		RaceManager = new RaceManager();
@@ -59,13 +60,17 @@ public class DataModel : MonoBehaviour
 		Inventory = Saveable<Inventory>();
 		FuelManager = Saveable<F2PTimeManager>();
 		Saveable<UserActionsManager>();
-		if (Inventory.boughtCars == null)
+		if (Inventory.boughtCars.Count == 0)
 		{
-			NewInventory();
+			Inventory.ResetInventory();
 		}
 
 		IsInitialized = true;
 		SaveLocal();
+	}
+
+	void Start()
+	{
 		CountryUtils.GetCountryInformation(OnCountry);
 	}
 
@@ -86,19 +91,6 @@ public class DataModel : MonoBehaviour
 		component.LoadFromLocal();
 		saveables.Add(component);
 		return component;
-	}
-
-	/// <summary>
-	/// First run: the default car only (Inventory.ResetInventory builds its list before the car is in it).
-	/// </summary>
-	void NewInventory()
-	{
-		Inventory.boughtCars = new List<CarBuyableItem>();
-		Inventory.upgrades = new List<string>();
-		AssetsLoader.Load<CarBuyableItemView>(Constants.Default.CAR, view => {
-			Inventory.boughtCars.Add((CarBuyableItem)view.CarBuyableItem.Clone());
-			Inventory.MarkAsChanged();
-		});
 	}
 
 	void OnCountry(Country country)

@@ -22,13 +22,11 @@ public void ResetInventory()
 {
     AssetsLoader.Load<CarBuyableItemView>("CarAstar", (CarBuyableItemView carView) => {
         var carClone = carView.CarBuyableItem.Clone() as CarBuyableItem;
-        // CurrentCar looks the id up in boughtCars, so it reads null until the list below replaces
-        // the old one.
         CurrentCar = carClone;
 
         boughtCars = new List<CarBuyableItem> ()
         {
-            CurrentCar
+            carClone
         };
     });
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(t, true);
 			c.go = this; comps.Add(c);
-			if (c is MonoBehaviour m) Host.behaviours.Add(m);
+			if (c is MonoBehaviour m) { Host.behaviours.Add(m); Object.InitSerialized(m, 0); }
 			return c;
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

@@ -77,6 +77,24 @@ namespace UnityEngine
 			}
 		}
 
+		// As Unity's serializer does, a script's serialized lists, arrays and [Serializable] class fields are never null.
+		internal static void InitSerialized(object o, int depth)
+		{
+			for (var t = o.GetType(); depth < 7 && t != null && t.Namespace != "UnityEngine" && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Saved(f) || f.GetValue(o) != null) continue;
+					var ft = f.FieldType;
+					if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType || (Plain(ft) && ft.GetConstructor(Type.EmptyTypes) != null))
+					{
+						var v = Activator.CreateInstance(ft);
+						if (!ft.IsGenericType) InitSerialized(v, depth + 1);
+						f.SetValue(o, v);
+					}
+				}
+		}
+
 		static bool Saved(FieldInfo f) => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Saved(f.FieldType);
 		static bool Saved(Type t) => t.IsArray ? Saved(t.GetElementType()) : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? Saved(t.GetGenericArguments()[0])
 			: t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Plain(t);
