@@ -50,6 +50,14 @@ public class RaceManager
 	{
 		PauseManager.setPause(false, false);
 		CurrentRace = new Race(DataModel.Inventory.CurrentCar);
+		// Achievements and mission goals follow what the race reports.
+		var actions = UnityEngine.Object.FindObjectOfType<UserActionsManager>();
+		if (actions != null)
+		{
+			CurrentRace.PointsChangedEvent += (race, points) => actions.RegisterEvent(UserActionCategory.Points, points);
+			CurrentRace.TimeOnLaneChangedEvent += (race, seconds) => actions.RegisterEvent(UserActionCategory.OncomingLane, seconds);
+			CurrentRace.NearMissMoneyChangedEvent += (race, money) => actions.RegisterEvent(UserActionCategory.NearMiss, 1);
+		}
 		RaceChanged.CallCallback(this, CurrentRace);
 	}
 
