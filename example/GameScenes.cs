@@ -27,7 +27,12 @@ public static class GameScenes
 
 	static GameObject Pick<P>(string name) where P : MapPickElement => Prefab(name, g => Add<P>(g, p =>
 	{
-		p.meSprite = Add<UISprite>(g, "Icon", s => s.gameObject.AddComponent<Animation>());
+		// The pick's own sprite plays its clips; "pickDown" frees the pick's point when it ends.
+		p.meSprite = g.AddComponent<UISprite>();
+		var clips = g.AddComponent<Animation>();
+		clips.AddClip(new AnimationClip { name = "pickUp", length = 0.5f }, "pickUp");
+		clips.AddClip(new AnimationClip { name = "pickDown", length = 0.5f, events = { new AnimationEvent { time = 0.5f, functionName = "deReregisterPoint" }, new AnimationEvent { time = 0.5f, functionName = "Despawn" } } }, "pickDown");
+		g.AddComponent<PickClip>();
 		p.ContainerWidget = Add<UIWidget>(g, "Info", w => w.gameObject.AddComponent<Animation>());
 		p.TitleLabel = Label(p.ContainerWidget.gameObject, "Title");
 		p.DescriptionLabel = Label(p.ContainerWidget.gameObject, "Description");

@@ -13,6 +13,12 @@ public class Wire : MonoBehaviour
 	void OnClick() { call?.Invoke(); if (target != null) target.SendMessage(method, SendMessageOptions.DontRequireReceiver); }
 }
 
+// What a pick's "pickDown" clip does at its end besides freeing the point: the pick goes back to its pool.
+public class PickClip : MonoBehaviour
+{
+	void Despawn() => PoolManager.Pools["PicksPool"].Despawn(transform);
+}
+
 public static class Kit
 {
 	static readonly Type[] leaves = { typeof(UIWidget), typeof(UIProgressBar), typeof(UIToggle), typeof(UIInput), typeof(UIPanel), typeof(UIGrid), typeof(UIScrollView),

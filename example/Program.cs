@@ -12,7 +12,7 @@ public static class Program
 	const float Step = 1 / 30f;
 	const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 	static int reported;
-	static bool fast;
+	public static bool fast;
 	static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
 	static double ahead;
 
@@ -93,7 +93,7 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
 		}
 	}
 
-	static void Run(string line)
+	public static void Run(string line)
 	{
 		if (line == "" || line.StartsWith("#")) return;
 		Console.WriteLine("> " + line);
@@ -138,7 +138,7 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
 	static string Bare(string name) => name.EndsWith("(Clone)") ? name[..^7] : name;
 
 	// A unique name, or the end of a path; "#n" picks the n-th match.
-	static GameObject Find(string spec)
+	public static GameObject Find(string spec)
 	{
 		int hash = spec.LastIndexOf('#'), n = hash > 0 ? int.Parse(spec[(hash + 1)..]) : 0;
 		var parts = (hash > 0 ? spec[..hash] : spec).Split('/');
@@ -213,7 +213,7 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
 	static readonly Dictionary<Type, bool> clickable = new Dictionary<Type, bool>();
 	static bool Clickable(Component c) => clickable.TryGetValue(c.GetType(), out var yes) ? yes : clickable[c.GetType()] = c is MonoBehaviour && c.GetType().GetMethod("OnClick", Members) != null;
 
-	static void Screen()
+	public static void Screen()
 	{
 		var windows = Enumerable.Range(0, ME.Windows.GetCountCreated()).Select(i => ME.Windows.GetWindow(i)).Where(w => w != null).Select(w => w.GetWindowType().ToString()).ToList();
 		Console.WriteLine("scene: " + Application.loadedLevelName + "   windows: " + (windows.Count == 0 ? "none" : string.Join(", ", windows)));

@@ -32,9 +32,10 @@ namespace UnityEngine
 		public static string DataFolder { get => dataFolder; set { dataFolder = value; PlayerPrefs.cache = null; } }
 		public static IEnumerable<GameObject> Roots => objects.Where(g => !g.dead && !g.IsAsset && g.transform.p is null).ToArray();
 
-		// Destroys every object without callbacks and clears scenes, prefabs, time, keys, preferences and flags.
+		// Destroys every object (OnDisable/OnDestroy as when the player stops) and clears scenes, prefabs, time, keys, preferences and flags.
 		public static void Reset(string dataFolder)
 		{
+			foreach (var g in Roots) Kill(g);
 			foreach (var g in objects.ToArray()) { foreach (var c in g.comps) c.dead = true; g.dead = true; }
 			objects.Clear(); behaviours.Clear(); routines.Clear(); doomed.Clear(); downloads.Clear(); scenes.Clear(); resources.Clear();
 			held.Clear(); down.Clear(); up.Clear(); Errors.Clear(); Touches = new Touch[0]; Social.Achievements.Clear(); Social.Scores.Clear(); Social.AchievementsShown = false;
@@ -73,6 +74,7 @@ namespace UnityEngine
 			while (fixedTime + fixedDelta <= time) { fixedTime += fixedDelta; Each("FixedUpdate"); Resume(0); }
 			inFixed = false;
 			Starts(); Each("Update"); Resume(1);
+			foreach (var g in objects.ToArray()) if (!g.dead && !g.IsAsset && g.activeInHierarchy) foreach (var a in g.comps.OfType<Animation>().ToArray()) if (a.enabled) a.Advance(delta);
 			Starts(); Each("LateUpdate"); Resume(2);
 			foreach (var d in doomed.ToArray()) if (d.Item2 <= time) { doomed.Remove(d); Kill(d.Item1); }
 			down.Clear(); up.Clear(); Touches = new Touch[0];

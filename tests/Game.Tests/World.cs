@@ -32,4 +32,22 @@ public static class World
 		CountryUtils.LookupUrl = Server.Address + "/json";
 		return folder;
 	}
+
+	// The player's start: the host's scenes, then Loading, run until the menu is up.
+	public static string Boot(string keep = null)
+	{
+		var folder = Fresh(keep);
+		Program.fast = true;
+		GameScenes.Register();
+		Application.LoadLevel(Constants.Scenes.LOADING);
+		for (int i = 0; i < 900 && Application.loadedLevelName != Constants.Scenes.MENU; i++) Host.Step(1 / 30f);
+		Host.Run(0.5f);
+		return folder;
+	}
+
+	// A player's command, as typed into the host (click, tap, type, key, wait, ...).
+	public static void Play(params string[] commands)
+	{
+		foreach (var command in commands) Program.Run(command);
+	}
 }

@@ -15,7 +15,11 @@ namespace UnityEngine
 		public void Stop() => isPlaying = false;
 	}
 
-	public class AnimationClip : Object { public float length; }
+	public class AnimationClip : Object { public float length; public List<AnimationEvent> events = new List<AnimationEvent>(); }
+
+	// A clip's event: at its time the named method is called on the animated object (as Unity's SendMessage).
+	[Serializable]
+	public class AnimationEvent { public float time; public string functionName; }
 
 	[Serializable]
 	public class AnimationState
@@ -54,6 +58,19 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (var s in states) Stop(s); }
+		// Advances the playing states; clip events fire as their time passes and a clip that ends stops.
+		internal void Advance(float dt)
+		{
+			foreach (var s in states.ToArray())
+			{
+				if (!s.enabled) continue;
+				float from = s.time;
+				s.time += dt * s.speed;
+				if (s.clip == null) continue;
+				foreach (var e in s.clip.events) if (e.time > from && e.time <= s.time || from == 0 && e.time == 0) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+				if (s.time >= s.length) { s.enabled = false; s.time = s.length; }
+			}
+		}
 		public void Stop(string name) => Stop(this[name]);
 		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; }
 	}
