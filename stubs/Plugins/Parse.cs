@@ -30,7 +30,7 @@ namespace Parse
 	{
 		string password;
 		public ParseUser() : base("_User") { }
-		public static ParseUser CurrentUser { get; private set; }
+		public static ParseUser CurrentUser { get; internal set; }
 		public static ParseQuery<ParseUser> Query => new ParseQuery<ParseUser>("_User");
 		public string Username { get => ContainsKey("username") ? (string)this["username"] : null; set => this["username"] = value; }
 		public string Password { set => password = value; }
@@ -41,6 +41,17 @@ namespace Parse
 			var u = Stored.OfType<ParseUser>().FirstOrDefault(x => x.Username == username && x.password == password);
 			if (u == null) return Task.FromException<ParseUser>(new InvalidOperationException("invalid login parameters"));
 			return Task.FromResult(CurrentUser = u);
+		}
+	}
+
+	// Signing in with a Facebook account: the Parse user of that Facebook id (made on the first sign-in) becomes the current user.
+	public static class ParseFacebookUtils
+	{
+		public static Task<ParseUser> LogInAsync(string facebookId, string accessToken, DateTime expiration)
+		{
+			var u = ParseObject.Stored.OfType<ParseUser>().FirstOrDefault(x => x.ContainsKey("userId") && x["userId"]?.ToString() == facebookId);
+			if (u == null) { u = new ParseUser(); u["userId"] = facebookId; u.SaveAsync(); }
+			return Task.FromResult(ParseUser.CurrentUser = u);
 		}
 	}
 

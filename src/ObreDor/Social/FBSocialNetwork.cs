@@ -1,4 +1,5 @@
 using System;
+using Parse;
 using UnityEngine;
 
 namespace ObreDor.Social
@@ -18,9 +19,25 @@ namespace ObreDor.Social
 		{
 			FB.Init (() => FB.Login ("public_profile,publish_actions", result => {
 				if (FB.IsLoggedIn) {
+					ParseFacebookUtils.LogInAsync (FB.UserId, FB.AccessToken, DateTime.Now.AddHours (1)).OnMainThread ().Then (t => SaveLeaderboardUser ());
 					LoggedIn.CallCallback (this);
 				}
 			}));
+		}
+
+		/// <summary>The player's entry in the social leaderboard, through the scene's ParseServer.</summary>
+		void SaveLeaderboardUser ()
+		{
+			var server = UnityEngine.Object.FindObjectOfType<ParseServer> ();
+			GetMe (result => {
+				if (result.HasError || server == null) {
+					return;
+				}
+				FB.API ("/" + FB.UserId + "/picture?redirect=false", HttpMethod.GET, picture => {
+					var image = picture.Error == null ? FBUtil.DeserializePictureURLString (picture.Text) : "";
+					server.SaveUser (new LeaderboardUser { userId = FB.UserId, fullName = result.value.DisplayName, image = image }, null);
+				});
+			}, true);
 		}
 
 		public void Logout ()
