@@ -99,7 +99,7 @@ public class CopDirectionVFX : MonoBehaviour {
 
         float distance, height;
 
-        // Any setting other than Good gets the Awesome framing.
+        // Any setting other than FAR gets the NEAR framing.
         switch (Constants.Default.GameCameraSettings) {
             case Constants.CameraType.FAR:
                 distance = 14.3f;

@@ -40,7 +40,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); routines.Clear(); doomed.Clear(); downloads.Clear(); scenes.Clear(); resources.Clear();
 			held.Clear(); down.Clear(); up.Clear(); Errors.Clear(); Touches = new Touch[0]; Social.Achievements.Clear(); Social.Scores.Clear(); Social.AchievementsShown = false;
 			deferred = 0; loading = null; delta = unscaled = time = realtime = fixedTime = 0; timeScale = 1; fixedDelta = 0.02f; frame = 0;
-			Platform = RuntimePlatform.Android; LastOpenedUrl = null; QuitRequested = false; ScreenWidth = 1280; ScreenHeight = 720;
+			Platform = RuntimePlatform.Android; LastOpenedUrl = null; AndroidPackage = "com.example.racer"; AndroidVersionName = "1.0"; AndroidVersionCode = 1; Shader.globalMaximumLOD = int.MaxValue; QuitRequested = false; ScreenWidth = 1280; ScreenHeight = 720;
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 			DataFolder = dataFolder;
 		}

@@ -28,6 +28,21 @@ public static class World
 	{
 		var folder = keep ?? NewFolder();
 		Host.Reset(folder);
+		// The game's statics outlive a world: each test starts them as a fresh process has them.
+		Loading.sceneName = null;
+		Race.pickRaceMode = null;
+		PickRaceMode.createdRandom = null;
+		EldenexParametersInfo.info = null;
+		PromocodeManager.rewards.Clear();
+		ChangePlayerName.racesCount = 0;
+		DataModel.isRegistering = false;
+		Constants.Default.controllType = Constants.ControllType.WHEEL;
+		Constants.Default.GameCameraSettings = Constants.CameraType.NEAR;
+		Constants.Default.HDAndroid = false;
+		MasterAudio.PlaylistMasterVolume = MasterAudio.MasterVolumeLevel = 1;
+		LocalNotifications.Scheduled.Clear();
+		// Open windows leave the list only when they hide; a world torn down leaves them behind.
+		((System.Collections.IList)typeof(ME.Windows).GetField("windows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		HTTPClient.Server = Server.Address;
 		CountryUtils.LookupUrl = Server.Address + "/json";
 		return folder;
