@@ -220,7 +220,7 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
 		if (DataModel.IsInitialized && DataModel.FuelManager is F2PTimeManager fuel) Console.WriteLine("fuel: " + fuel.Value + "/" + fuel.Size + ", " + fuel.RemainingTime("FuelFullKey"));
 		var race = DataModel.IsInitialized ? DataModel.RaceManager.CurrentRace : null;
 		if (race != null && LocalPlayer.instance != null)
-			Console.WriteLine($"race: {race.Status}, distance {(float)race.Distance:0.000}, points {(float)race.Points:0}, health {race.Health:0}, gold {race.Gold}, speed {LocalPlayer.instance.motor.control.currentSpeed:0.00}");
+			Console.WriteLine($"race: {race.Status}, distance {(float)race.Distance:0.000}, points {(float)race.Points:0}, health {race.Health:0}, gold {(Race.pickRaceMode != null ? race.Gold.ToString() : "-")}, speed {LocalPlayer.instance.motor.control.currentSpeed:0.00}");
 		List<string> buttons = new List<string>(), touches = new List<string>();
 		foreach (var g in Live())
 		{

@@ -65,7 +65,7 @@ namespace GameServer
 				try { context = listener.GetContext(); }
 				catch (Exception) { return; }
 				try { Answer(context); }
-				catch (Exception e) { Reply(context, 500, Json(new { error = e.Message })); }
+				catch (Exception e) { try { Reply(context, 500, Json(new { error = e.Message })); } catch (Exception) { } }
 			}
 		}
 

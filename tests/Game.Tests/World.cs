@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Parse;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,12 @@ public static class World
 		Constants.Default.HDAndroid = false;
 		MasterAudio.PlaylistMasterVolume = MasterAudio.MasterVolumeLevel = 1;
 		LocalNotifications.Scheduled.Clear();
+		JoinGroupShower.racesCount = VipWindowController.racesCount = 0;
+		FB.Logout();
+		Unibiller.TestPaid = false;
+		NGUITools.soundVolume = 1;
+		if (keep == null) ParseConfig.ServerValues.Clear();
+		BoltNetwork.Shutdown();
 		// Open windows leave the list only when they hide; a world torn down leaves them behind.
 		((System.Collections.IList)typeof(ME.Windows).GetField("windows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		HTTPClient.Server = Server.Address;
