@@ -84,7 +84,7 @@ public class MenuJobsTests
 			Host.Step(1 / 30f);
 			return Text("Tip/label");
 		}
-		Assert.Equal(new[] { "TipKey1", "TipKey2", "TipKey3", "TipKey1" }, Enumerable.Range(0, 4).Select(i => Tip()).ToArray());
+		Assert.Equal(new[] { "TipKey1", "TipKey2", "TipKey3", "TipKey1" }.Select(Localization.Get), Enumerable.Range(0, 4).Select(i => Tip()).ToArray());
 		Host.Run(0.9f);
 		Assert.Equal(Constants.Scenes.LOADING, Application.loadedLevelName);
 		Host.Run(0.3f);
