@@ -92,7 +92,7 @@ public static class Catalogue
 
 	// Achievements kept by UserActionsManager.
 	public static List<UserAction> Achievements() => new List<UserAction> { Goal("NearMiss50", UserActionCategory.NearMiss, UserActionCheckerType.Sum, 50),
-		Goal("Points5000", UserActionCategory.Points, UserActionCheckerType.OneRaceMax, 5000), Goal("Combo10", UserActionCategory.Combo, UserActionCheckerType.OneRaceMax, 10),
+		Goal("Points5000", UserActionCategory.Points, UserActionCheckerType.SumOneRace, 5000), Goal("Combo10", UserActionCategory.Combo, UserActionCheckerType.OneRaceMax, 10),
 		Goal("Lane30", UserActionCategory.OncomingLane, UserActionCheckerType.SumOneRace, 30), Goal("BuyCar", UserActionCategory.BuyCar, UserActionCheckerType.Sum, 1) };
 
 	static PickRaceMode Mission(MT type, float km, float time, RaceMap track, int gold, int premium, int level, int rank = 0, int upgradeLevel = 0, bool cops = false, params UserAction[] goals) =>
@@ -116,7 +116,7 @@ public static class Catalogue
 			reversedTrafficDensity = 10 + 10 * d, reversedTrafficSpeed = 30 + 5 * d }).ToList();
 
 	public static MissionAdditional Extra() => new MissionAdditional { actions = { Goal("NearMissGoal", UserActionCategory.NearMiss, UserActionCheckerType.SumOneRace, 1),
-		Goal("LaneGoal", UserActionCategory.OncomingLane, UserActionCheckerType.SumOneRace, 1), Goal("PointsGoal", UserActionCategory.Points, UserActionCheckerType.OneRaceMax, 1),
+		Goal("LaneGoal", UserActionCategory.OncomingLane, UserActionCheckerType.SumOneRace, 1), Goal("PointsGoal", UserActionCategory.Points, UserActionCheckerType.SumOneRace, 1),
 		Goal("ComboGoal", UserActionCategory.Combo, UserActionCheckerType.OneRaceMax, 1) } };
 
 	// The map texts of each mission type, with and without cops.

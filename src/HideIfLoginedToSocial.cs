@@ -14,6 +14,7 @@ public class HideIfLoginedToSocial : MonoBehaviour
 	public static void ShowTutorial ()
 	{
 		Loading.sceneName = Constants.Scenes.RACE_TUTORIAL;
+		Race.pickRaceMode = new PickRaceMode { missionType = Constants.MissionType.FreeRide };
 		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone ();
 		DataModel.RaceManager.StartRace ();
 		Loading.LoadLast ();

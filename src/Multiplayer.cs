@@ -34,8 +34,13 @@ public class Multiplayer : IRealTimeListener
 		}
 		Me = new Participant (RealTime.SelfId);
 		Other = new Participant (RealTime.OtherId);
+		var window = ME.Windows.GetLastWindow ();
+		if (window != null) {
+			window.Hide (0f);
+		}
 
 		Loading.sceneName = "network_level";
+		Race.pickRaceMode = new PickRaceMode { missionType = Constants.MissionType.FreeRide };
 		Race.raceCombos = DataModel.PlayerInfo.raceCombos.Clone ();
 		DataModel.RaceManager.StartRace ();
 		Loading.LoadScene ("network_level");

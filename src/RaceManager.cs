@@ -57,8 +57,15 @@ public class RaceManager
 			CurrentRace.PointsChangedEvent += (race, points) => actions.RegisterEvent(UserActionCategory.Points, points);
 			CurrentRace.TimeOnLaneChangedEvent += (race, seconds) => actions.RegisterEvent(UserActionCategory.OncomingLane, seconds);
 			CurrentRace.NearMissMoneyChangedEvent += (race, money) => actions.RegisterEvent(UserActionCategory.NearMiss, 1);
+			ComboManager.getInstance().OnNMComboAppear -= RegisterCombo;
+			ComboManager.getInstance().OnNMComboAppear += RegisterCombo;
 		}
 		RaceChanged.CallCallback(this, CurrentRace);
+	}
+
+	void RegisterCombo(int combo)
+	{
+		UnityEngine.Object.FindObjectOfType<UserActionsManager>().RegisterEvent(UserActionCategory.Combo, combo);
 	}
 
 	/// <summary>

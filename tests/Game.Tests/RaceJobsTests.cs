@@ -170,13 +170,21 @@ public class RaceJobsTests
 	}
 
 	// A distance mission sets its traffic, shows d/total, finishes at the target with three stars; the finish window comes a second later.
+	// The race's points add up to the 5000 points achievement, and a combo of 10 or more reaches its achievement.
 	[Fact]
 	public void J22_DistanceMission()
 	{
-		var race = Drive();
+		Boot();
+		Play("click Achievements");
+		var race = Start();
 		var traffic = TrafficGenerator.instance;
 		Assert.Equal(new[] { 50f, 40f, 40f, 30f }, new[] { traffic.TrafficSpeed, traffic.TrafficDensity, traffic.ReversedTrafficSpeed, traffic.ReversedTrafficDensity });
 		Assert.Equal("0.00/0.50", Text("Mission/Distance"));
+		Play("nearmiss 11");
+		Assert.Equal(new[] { "Combo10" }, Social.Achievements.Keys);
+		Play("nearmiss 50");
+		Assert.True(race.Points > 5000);
+		Assert.Contains("Points5000", Social.Achievements.Keys);
 		Assert.False(Shown("Timer"));
 		Finish();
 		Assert.Equal("0.50/0.50", Text("Mission/Distance"));
@@ -434,6 +442,15 @@ public class RaceJobsTests
 		Assert.Empty(Open());
 		Assert.Equal(1000 + race.Gold, Gold);
 		Assert.Equal("Mission 2", Text("MissionPick/Info/Title"));
+
+		// The tutorial after a story mission is a race of its own: it finishes with its rows and pays no mission reward.
+		int gold = Gold;
+		Play("click Tutorial", "wait 2", "crash", "key Escape", "wait 1.1");
+		Assert.Equal(new[] { "FinishGame" }, Open());
+		Assert.Equal("FINISHED", Text("Result/title"));
+		Assert.StartsWith("Distance ", Rows()[0]);
+		Assert.Equal(gold + Now.Gold + 150, Gold);
+		Assert.Equal(5, (int)DataModel.PlayerInfo.PremiumGold);
 		Assert.Empty(Host.Errors);
 	}
 

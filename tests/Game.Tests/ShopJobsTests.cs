@@ -248,6 +248,7 @@ public class ShopJobsTests
 		Play("click Multiplayer", "wait 0.5", "click Quick", "wait 2");
 		Assert.Equal(GameScenes.Network, Application.loadedLevelName);
 		Assert.Equal("quick0", RealTime.LastRoom);
+		Assert.Null(Top);
 		var me = LocalPlayer.instance.transform;
 		Assert.Equal(new Vector3(4, 0, 0), Find("ClientSpawn").transform.position);
 		Assert.Equal(Find("ClientSpawn").transform.position, me.position);
@@ -255,6 +256,8 @@ public class ShopJobsTests
 		me.position = new Vector3(1.5f, 0, 7.25f);
 		Play("wait 0.3");
 		Assert.Equal(me.position, other.transform.position);
+		Play("crash", "key Escape");
+		Assert.Equal(W.FinishGame, Top);
 		Assert.Empty(Host.Errors);
 	}
 
