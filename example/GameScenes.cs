@@ -211,7 +211,10 @@ public static class GameScenes
 			Add<RaceMode>(ui, "RaceMode", m => { m.root = mission; m.distanceGUI = Label(mission, "Distance"); m.distanceSlider = Add<UISlider>(m.distanceGUI.gameObject, "Bar"); m.copsManager = stars; m.trialTimer = timer; m.copSlider = stars.starsSlider; });
 		}
 		Add<ComboVisual>(ui, "Combo");
-		ME.Components.LabelProvider[] Pops(string name) => Enumerable.Range(1, 3).Select(i => Add<ME.Components.LabelProvider>(ui, name + i, lp => { lp.label = Label(lp.gameObject, "Label"); lp.label.alpha = 0; lp.anim = lp.gameObject.AddComponent<Animation>(); })).ToArray();
+		// A pop-up's clip fades its label out in a second.
+		var fade = new AnimationClip { name = "popup", length = 1 };
+		fade.SetCurve("Label", typeof(UILabel), "alpha", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0)));
+		ME.Components.LabelProvider[] Pops(string name) => Enumerable.Range(1, 3).Select(i => Add<ME.Components.LabelProvider>(ui, name + i, lp => { lp.label = Label(lp.gameObject, "Label"); lp.label.alpha = 0; lp.anim = lp.gameObject.AddComponent<Animation>(); lp.anim.AddClip(lp.anim.clip = fade, fade.name); })).ToArray();
 		Add<guiEffectsManager>(ui, "Effects", e => { e.NearMissLabels = Pops("NearMiss"); e.CoinsLabels = Pops("Coins"); });
 		var pause = Add<PauseFingerDown>(ui, "Pause");
 		var keys = Add<UserControlUI>(ui, "KeysControls", u => u.type = Constants.ControllType.KEYS).gameObject;

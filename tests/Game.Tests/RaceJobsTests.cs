@@ -143,6 +143,9 @@ public class RaceJobsTests
 		Assert.Equal(3, (int)race.nearMissCombos);
 		Assert.Equal(4, (int)race.NearMissMoney);
 		Assert.Equal(20f, race.Points, 0);
+		// Each pop-up fades out in its clip's second, and the next near miss takes the freed label: red from combo 8.
+		Play("nearmiss 30");
+		Assert.Equal(new[] { "NEARMISS! [ff0000]x31", "NEARMISS! [ff0000]x32", "NEARMISS! [ff0000]x33" }, Texts("NearMiss"));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's audio, animation and particle types (no sound or animation playback here): playing only marks the state, values are kept.
+// Stand-in for Unity 4's audio, animation and particle types (no sound or particles here): an animation advances its clip's events and float curves, other values are kept.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,14 @@ namespace UnityEngine
 		public void Stop() => isPlaying = false;
 	}
 
-	public class AnimationClip : Object { public float length; public List<AnimationEvent> events = new List<AnimationEvent>(); }
+	public class AnimationClip : Object
+	{
+		public float length;
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+		// What the clip animates: a float field or property of a component at a path below the animated object ("" for the object itself).
+		public readonly List<(string path, Type type, string property, AnimationCurve curve)> curves = new List<(string, Type, string, AnimationCurve)>();
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, type, propertyName, curve));
+	}
 
 	// A clip's event: at its time the named method is called on the animated object (as Unity's SendMessage).
 	[Serializable]
@@ -69,6 +76,14 @@ namespace UnityEngine
 				if (s.clip == null) continue;
 				foreach (var e in s.clip.events) if (e.time > from && e.time <= s.time || from == 0 && e.time == 0) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 				if (s.time >= s.length) { s.enabled = false; s.time = s.length; }
+				foreach (var c in s.clip.curves)
+				{
+					var target = (c.path.Length == 0 ? transform : transform.Find(c.path))?.GetComponent(c.type);
+					if (target == null) continue;
+					var property = c.type.GetProperty(c.property);
+					if (property != null) property.SetValue(target, c.curve.Evaluate(s.time));
+					else c.type.GetField(c.property)?.SetValue(target, c.curve.Evaluate(s.time));
+				}
 			}
 		}
 		public void Stop(string name) => Stop(this[name]);
