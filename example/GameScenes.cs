@@ -267,7 +267,12 @@ public static class GameScenes
 			traffic.transform.position = new Vector3(x, 0, z);
 			traffic.layer = LayerMask.NameToLayer("MobLayer");
 		}
-		Go("RoadBorder", null, 8).layer = LayerMask.NameToLayer("RoadBorder");
+		// The road's verges, 22.5 apart: the opposing lane runs within 5 of the left one.
+		foreach (var (border, side) in new[] { (Go("RoadBorder", null, 8), 1), (Go("LeftBorder", null, -14.5f), -1) })
+		{
+			border.layer = LayerMask.NameToLayer("RoadBorder");
+			Add<BoxCollider>(border, b => { b.center = new Vector3(50 * side, 0, 0); b.size = new Vector3(100, 2, 200000); });
+		}
 
 		var scenery = Go("Scenery");
 		Add<Billboard>(scenery, "Billboard", b => { b.lookAt = true; b.cam = main.transform; });

@@ -69,15 +69,18 @@ public class RaceJobsTests
 		Assert.Equal(0.045f, race.Distance - before, 2);
 		Assert.Equal((float)race.Distance, float.Parse(Text("Mission/Distance").Split('/')[0]), 1);
 		Assert.EndsWith("/0.50", Text("Mission/Distance"));
-		Assert.True(race.Points > 30 && race.TimeOnLane > 2 && race.TimeOnSpeed > 1);
-		Assert.Equal(race.TimeOnLane, float.Parse(Text("OpposingLane/Time")), 1);
+		// The car starts in its own lane, 14.5 from the left verge: no lane time.
+		Assert.True(race.Points > 30 && race.TimeOnSpeed > 1);
+		Assert.Equal(0f, race.TimeOnLane);
+		Assert.False(Shown("OpposingLane"));
 		// Speed 1.5: 478 - 233 * (1.5² / 2) / 1.9 = 340 degrees.
 		Assert.Equal(340f, Get<Transform>("Speedometer").eulerAngles.z, 0);
 
 		// The default sensitivity 0.5 steers up to 1 + 0.5 · 2.8 = 2.4, reached in the one-second tween.
-		Play("keydown RightArrow", "wait 1");
-		Assert.Equal(2.4f, LocalPlayer.instance.userInput.SteerInput, 2);
+		Play("keydown RightArrow", "wait 0.5");
 		Assert.True(car.transform.eulerAngles.y > 5);
+		Play("wait 0.5");
+		Assert.Equal(2.4f, LocalPlayer.instance.userInput.SteerInput, 2);
 		Play("keyup RightArrow", "wait 2.1");
 		Assert.Equal(0f, LocalPlayer.instance.userInput.SteerInput, 3);
 		Play("press Left", "wait 1");
@@ -91,9 +94,10 @@ public class RaceJobsTests
 		Assert.Empty(Host.Errors);
 	}
 
-	// Nitro drains one unit a second and is refused once empty; the brake pedal slows the car; a car below -3 is put back on the road, its speed lost.
+	// Nitro drains one unit a second and is refused once empty; the brake pedal slows the car; lane time grows only within 5 of the left verge;
+	// a car 22.5 from a verge is off the road and moved back in steps of 7; a car below -3 is put back on the road, its speed lost.
 	[Fact]
-	public void PedalsNitroAndFallingThroughTheRoad()
+	public void PedalsNitroLanesAndLeavingTheRoad()
 	{
 		Drive(Mode(MissionType.Distance, 5));
 		var car = LocalPlayer.instance.motor.control;
@@ -102,6 +106,24 @@ public class RaceJobsTests
 		Assert.Equal(1f, input.GasInput);
 		Assert.Equal("gas_on", Get<UISprite>("Gas/sprite").spriteName);
 		Assert.Equal(1.5f, car.currentSpeed, 2);
+
+		var race = Now;
+		car.transform.position = new Vector3(-12, 0.5f, 300);
+		Play("wait 1");
+		Assert.True(Shown("OpposingLane"));
+		Assert.Equal(1f, race.TimeOnLane, 1);
+		Assert.Equal(race.TimeOnLane, float.Parse(Text("OpposingLane/Time")), 1);
+		float lane = race.TimeOnLane;
+		car.transform.position = new Vector3(0, 0.5f, 300);
+		Play("wait 1");
+		Assert.False(Shown("OpposingLane"));
+		Assert.Equal(lane, race.TimeOnLane);
+		foreach (var (off, back) in new[] { (20f, 6f), (-30f, -9f) })
+		{
+			car.transform.position = new Vector3(off, 0.5f, 300);
+			Play("frame 3");
+			Assert.Equal(back, car.transform.position.x, 0);
+		}
 
 		Assert.Equal(5f, (float)DataModel.Inventory.CurrentCar.Nitro);
 		Play("press Nitro", "wait 2.5");
