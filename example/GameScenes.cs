@@ -148,8 +148,8 @@ public static class GameScenes
 		grid.AddComponent<UIGrid>();
 		var upgrades = Add<ScrollItemViewCollection>(Go("UpgradesRoot", items.gameObject, active: false), c => c.scrollItemViews = new[] { BuyableItemType.Health, BuyableItemType.Engine,
 			BuyableItemType.Turbo, BuyableItemType.Transmission, BuyableItemType.Brakes, BuyableItemType.Nitro }.Select(t => Add<ScrollItemUpgrade>(c.gameObject, t.ToString(), u =>
-			{ u.itemType = t; u.scrollItemView = Add<ScrollItemView>(u.gameObject); u.scrollItemView.text.text = Localization.Get(Constants.Translations.KeyForItemType(t)); })).ToList());
-		var itemPrefab = Prefab("ScrollItem", p => Add<ScrollItemView>(p));
+			{ u.itemType = t; u.scrollItemView = Add<ScrollItemView>(u.gameObject); u.gameObject.AddComponent<UICenterOnClick>(); u.scrollItemView.text.text = Localization.Get(Constants.Translations.KeyForItemType(t)); })).ToList());
+		var itemPrefab = Prefab("ScrollItem", p => { Add<ScrollItemView>(p); p.AddComponent<UICenterOnClick>(); });
 		var loader = Add<ScrollViewLoader>(items.gameObject, l => { l.prefab = itemPrefab.GetComponent<ScrollItemView>(); l.gridRoot = grid.AddComponent<UICenterOnChild>(); l.garageCarController = cars;
 			l.centerObject = Go("Center", items.gameObject); Set(l, "scrollView", scroll); l.upgradesRoot = upgrades; l.previousChosenObject = l.gameObject; });
 		loader.previousChosenObject = null;

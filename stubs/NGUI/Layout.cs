@@ -48,3 +48,13 @@ public class UICenterOnChild : MonoBehaviour
 		if (onFinished != null) onFinished();
 	}
 }
+
+// A clicked child centres in the UICenterOnChild above it.
+public class UICenterOnClick : MonoBehaviour
+{
+	void OnClick()
+	{
+		UICenterOnChild center = GetComponentInParent<UICenterOnChild>();
+		if (center != null) center.CenterOn(transform);
+	}
+}

@@ -302,8 +302,9 @@ public class ShopJobsTests
 		Assert.Equal(new[] { "Red", "Blue", "Gold" }, Items);
 		Assert.Equal("ColorRed", Selected.id);
 		Assert.Equal("Installed", Text("InstallButton/Label"));
-		Play("click Next", "wait 1");
+		Play("click ScrollItem(Clone)#2", "wait 1");
 		Assert.Equal("ColorBlue", Selected.id);
+		Assert.Equal("Blue", BuyButton.Instance.scrollView.CenterScrollItemView().text.text);
 		Assert.Equal(("300", "3"), (Text("BuyGold/Price"), Text("BuyPremium/Price")));
 		Assert.Equal(Color.blue, Body);
 		Play("click Disks", "wait 1", "click Next", "wait 1");
