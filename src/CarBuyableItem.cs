@@ -32,7 +32,7 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
     /// installing) item for each slot.
     /// </summary>
     [SerializeField]private BoughtItem[] slots = new BoughtItem[11];
-    private BoughtItem[] preparedSlots = new BoughtItem[11];
+    [SerializeField]private BoughtItem[] preparedSlots = new BoughtItem[11];
     
     public List<BoughtItem> boughtItemIds;
     public ObscuredInt rank = 1;      

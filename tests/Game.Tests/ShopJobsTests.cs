@@ -392,17 +392,21 @@ public class ShopJobsTests
 	[Fact]
 	public void J18_ADelayedPaintCountsDownAndIsInstalledWhenForced()
 	{
-		Boot();
+		var folder = Boot();
 		Player.PremiumGold = 20;
 		Garage("Paint");
 		LocalNotifications.CancelAll();
 		Play("click Next", "click Next", "wait 1", "click BuyPremium", "wait 1");
 		Assert.Equal(10, (int)Player.PremiumGold);
-		Assert.True(Find("Cost/Delivery").activeSelf);
 		Assert.Contains(Text("Delivery/Time"), new[] { "00:01:00", "00:00:59" });
 		Assert.Equal("Skip for 2", Text("Skip/Label"));
 		Assert.Equal("ColorRed", Car.GetIdInSlot(BuyableItemType.Color));
 		Assert.Equal(Localization.Get("UpgradeCompletedKey"), LocalNotifications.Scheduled.Single().Text);
+		// The delivery goes on after a restart.
+		Boot(folder);
+		Garage("Paint");
+		Play("click Next", "click Next", "wait 1");
+		Assert.True(Find("Cost/Delivery").activeSelf);
 		Play("click Skip", "wait 1");
 		Assert.Equal(8, (int)Player.PremiumGold);
 		Assert.Equal("ColorGold", Car.GetIdInSlot(BuyableItemType.Color));
