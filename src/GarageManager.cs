@@ -34,6 +34,10 @@ public class GarageManager : MonoBehaviour
 
 	public void GetItem (string id, Action<BuyableItemView> callback)
 	{
+		if (id == null) {
+			callback (null);
+			return;
+		}
 		AssetsLoader.Load (id, callback);
 	}
 

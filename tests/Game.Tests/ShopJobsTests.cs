@@ -462,7 +462,8 @@ public class ShopJobsTests
 		Assert.Equal(Color.red, Body);
 		Assert.False(One<TestShow>().isShowing);
 		Assert.Equal(Constants.Scenes.CAR_SHOP, Application.loadedLevelName);
-		Play("key Escape", "wait 2");
+		// Back after a vinyl whose slot holds nothing reverts too.
+		Play("click Vinyls", "wait 1", "click Back", "wait 1", "key Escape", "wait 2");
 		Assert.Equal(Constants.Scenes.MENU, Application.loadedLevelName);
 		Assert.Empty(Host.Errors);
 	}
