@@ -18,6 +18,7 @@ namespace UnityEngine
 		string err;
 		bool done;
 		AssetBundle bundle;
+		string cacheFile;
 		public string url { get; }
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
@@ -43,7 +44,13 @@ namespace UnityEngine
 			catch (Exception e) { return (null, e.Message); }
 		}
 
-		internal bool Poll() { if (!done && task.IsCompleted) { (data, err) = task.Result; done = true; } return done; }
+		internal bool Poll()
+		{
+			if (done || !task.IsCompleted) return done;
+			(data, err) = task.Result; done = true;
+			if (err == null && cacheFile != null) { Directory.CreateDirectory(Path.GetDirectoryName(cacheFile)); File.WriteAllBytes(cacheFile, data); }
+			return true;
+		}
 
 		public bool isDone => done;
 		public float progress => done ? 1 : 0;
@@ -55,7 +62,12 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) => HttpUtility.UrlEncode(s);
-		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
+		// The device's cache: each downloaded bundle is kept under the data folder by URL and version, and read from there once there.
+		public static WWW LoadFromCacheOrDownload(string url, int version)
+		{
+			var file = Path.Combine(Host.DataFolder, "Cache", Uri.EscapeDataString(url) + "." + version);
+			return File.Exists(file) ? new WWW(new Uri(file).AbsoluteUri) : new WWW(url) { cacheFile = file };
+		}
 	}
 
 	// Url-encoded fields, or multipart/form-data once binary data is added.

@@ -160,13 +160,13 @@ public class HelperJobsTests
 		Frames();
 		Assert.Equal("Entry", obj.name);
 
-		// Cached by URL: with the file gone a later load (another version too) still gets it, until Unload.
+		// Cached by URL: with the file gone a later load (another version too) still gets it, until Unload (the device keeps version 1 only).
 		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorObj.unity3d"));
 		var bundles = new List<AssetBundle>();
 		AssetBundleManager.Load(url, bundles.Add, 2);
 		Frames();
 		AssetBundleManager.Unload(url);
-		AssetBundleManager.Load(url, bundles.Add);
+		AssetBundleManager.Load(url, bundles.Add, 2);
 		Frames();
 		Assert.Equal(2, bundles.Count);
 		Assert.NotNull(bundles[0]);

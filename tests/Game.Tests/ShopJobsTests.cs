@@ -79,6 +79,8 @@ public class ShopJobsTests
 
 			File.WriteAllText(file, SilverBundle.Replace("Silver", "Mint"));
 			Play("click NewCars", "wait 1", "click Download", "wait 1");
+			// Gone from the server: the next start reads it from the device's cache.
+			File.Delete(file);
 			Boot(folder);
 			Garage("Paint");
 			Assert.Contains("Mint", Items);

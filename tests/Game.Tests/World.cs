@@ -50,6 +50,7 @@ public static class World
 		BoltNetwork.Shutdown();
 		// The combo singleton hooks the race manager of the world that made it.
 		typeof(ComboManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		((System.Collections.IDictionary)typeof(AssetBundleManager).GetField("assetBundles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		// Open windows leave the list only when they hide; a world torn down leaves them behind.
 		((System.Collections.IList)typeof(ME.Windows).GetField("windows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		HTTPClient.Server = Server.Address;
