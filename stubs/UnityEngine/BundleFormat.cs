@@ -1,6 +1,8 @@
 // Stand-in for Unity 4's asset bundle content (no engine here): a bundle is plain JSON,
 // { "<asset name>": { "<component type>": { "<field>": value, ... }, ... } }, and each asset is
-// built as a prefab GameObject with those components and field values.
+// built as a prefab GameObject with those components and field values; an asset that names its
+// Object type, { "<asset name>": { "$type": "UnityEngine.Texture2D", "<field>": value, ... } }, is
+// built as that Object.
 using System;
 using System.Collections;
 using System.Linq;
@@ -17,6 +19,7 @@ namespace UnityEngine
 		{
 			var root = JsonDocument.Parse(data).RootElement;
 			if (!root.TryGetProperty(name, out var asset)) return null;
+			if (asset.TryGetProperty("$type", out _)) { var obj = (Object)Convert(asset, typeof(Object)); obj.name = name; return obj; }
 			var go = Host.NewPrefab(name);
 			foreach (var component in asset.EnumerateObject())
 				Fill(go.AddComponent(FindType(component.Name)), component.Value);
@@ -59,7 +62,7 @@ namespace UnityEngine
 			var implicitFrom = t.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == t && m.GetParameters()[0].ParameterType.IsPrimitive);
 			if (implicitFrom != null && e.ValueKind == JsonValueKind.Number) return implicitFrom.Invoke(null, new[] { Convert(e, implicitFrom.GetParameters()[0].ParameterType) });
 			if (e.TryGetProperty("$type", out var typeName)) t = FindType(typeName.GetString());
-			var result = t == typeof(Material) ? new Material((Shader)null) : Activator.CreateInstance(t, true);
+			var result = t == typeof(Material) ? new Material((Shader)null) : t == typeof(Texture2D) ? new Texture2D(8, 8) : Activator.CreateInstance(t, true);
 			Fill(result, e);
 			return result;
 		}

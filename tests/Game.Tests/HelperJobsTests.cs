@@ -330,4 +330,16 @@ public class HelperJobsTests
 		Assert.False(best.UpdateStats(race));
 		Assert.True(best.saved);
 	}
+
+	[Fact]
+	public void LoadObjGetsATextureFromTheDownloadedBundle()
+	{
+		World.Fresh();
+		File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(World.Server.DataFolder, "assets")).FullName, "item_VynilNeon.unity3d"), "{\"NeonTexture\": {\"$type\": \"UnityEngine.Texture2D\", \"width\": 64}}");
+		PlayerPrefs.SetString("VynilNeon", World.Server.Address + "/assets/item_VynilNeon.unity3d");
+		Texture2D texture = null;
+		AssetsLoader.LoadObj<Texture2D>("VynilNeon", "NeonTexture", t => texture = t);
+		Frames();
+		Assert.Equal(("NeonTexture", 64), (texture.name, texture.width));
+	}
 }
