@@ -160,13 +160,13 @@ public class HelperJobsTests
 		Frames();
 		Assert.Equal("Entry", obj.name);
 
-		// Cached by URL: with the file gone a later load (another version too) still gets it, until Unload.
+		// Cached by URL: with the file gone a later load (another version too) still gets it, until Unload (the device keeps version 1 only).
 		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorObj.unity3d"));
 		var bundles = new List<AssetBundle>();
 		AssetBundleManager.Load(url, bundles.Add, 2);
 		Frames();
 		AssetBundleManager.Unload(url);
-		AssetBundleManager.Load(url, bundles.Add);
+		AssetBundleManager.Load(url, bundles.Add, 2);
 		Frames();
 		Assert.Equal(2, bundles.Count);
 		Assert.NotNull(bundles[0]);
@@ -329,5 +329,17 @@ public class HelperJobsTests
 		best.saved = true;
 		Assert.False(best.UpdateStats(race));
 		Assert.True(best.saved);
+	}
+
+	[Fact]
+	public void LoadObjGetsATextureFromTheDownloadedBundle()
+	{
+		World.Fresh();
+		File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(World.Server.DataFolder, "assets")).FullName, "item_VynilNeon.unity3d"), "{\"NeonTexture\": {\"$type\": \"UnityEngine.Texture2D\", \"width\": 64}}");
+		PlayerPrefs.SetString("VynilNeon", World.Server.Address + "/assets/item_VynilNeon.unity3d");
+		Texture2D texture = null;
+		AssetsLoader.LoadObj<Texture2D>("VynilNeon", "NeonTexture", t => texture = t);
+		Frames();
+		Assert.Equal(("NeonTexture", 64), (texture.name, texture.width));
 	}
 }

@@ -79,6 +79,8 @@ public class ShopJobsTests
 
 			File.WriteAllText(file, SilverBundle.Replace("Silver", "Mint"));
 			Play("click NewCars", "wait 1", "click Download", "wait 1");
+			// Gone from the server: the next start reads it from the device's cache.
+			File.Delete(file);
 			Boot(folder);
 			Garage("Paint");
 			Assert.Contains("Mint", Items);
@@ -305,8 +307,9 @@ public class ShopJobsTests
 		Assert.Equal(new[] { "Red", "Blue", "Gold" }, Items);
 		Assert.Equal("ColorRed", Selected.id);
 		Assert.Equal("Installed", Text("InstallButton/Label"));
-		Play("click Next", "wait 1");
+		Play("click ScrollItem(Clone)#2", "wait 1");
 		Assert.Equal("ColorBlue", Selected.id);
+		Assert.Equal("Blue", BuyButton.Instance.scrollView.CenterScrollItemView().text.text);
 		Assert.Equal(("300", "3"), (Text("BuyGold/Price"), Text("BuyPremium/Price")));
 		Assert.Equal(Color.blue, Body);
 		Play("click Disks", "wait 1", "click Next", "wait 1");
@@ -394,17 +397,21 @@ public class ShopJobsTests
 	[Fact]
 	public void J18_ADelayedPaintCountsDownAndIsInstalledWhenForced()
 	{
-		Boot();
+		var folder = Boot();
 		Player.PremiumGold = 20;
 		Garage("Paint");
 		LocalNotifications.CancelAll();
 		Play("click Next", "click Next", "wait 1", "click BuyPremium", "wait 1");
 		Assert.Equal(10, (int)Player.PremiumGold);
-		Assert.True(Find("Cost/Delivery").activeSelf);
 		Assert.Contains(Text("Delivery/Time"), new[] { "00:01:00", "00:00:59" });
 		Assert.Equal("Skip for 2", Text("Skip/Label"));
 		Assert.Equal("ColorRed", Car.GetIdInSlot(BuyableItemType.Color));
 		Assert.Equal(Localization.Get("UpgradeCompletedKey"), LocalNotifications.Scheduled.Single().Text);
+		// The delivery goes on after a restart.
+		Boot(folder);
+		Garage("Paint");
+		Play("click Next", "click Next", "wait 1");
+		Assert.True(Find("Cost/Delivery").activeSelf);
 		Play("click Skip", "wait 1");
 		Assert.Equal(8, (int)Player.PremiumGold);
 		Assert.Equal("ColorGold", Car.GetIdInSlot(BuyableItemType.Color));
@@ -460,7 +467,8 @@ public class ShopJobsTests
 		Assert.Equal(Color.red, Body);
 		Assert.False(One<TestShow>().isShowing);
 		Assert.Equal(Constants.Scenes.CAR_SHOP, Application.loadedLevelName);
-		Play("key Escape", "wait 2");
+		// Back after a vinyl whose slot holds nothing reverts too.
+		Play("click Vinyls", "wait 1", "click Back", "wait 1", "key Escape", "wait 2");
 		Assert.Equal(Constants.Scenes.MENU, Application.loadedLevelName);
 		Assert.Empty(Host.Errors);
 	}
