@@ -30,7 +30,7 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
   nearmiss [n]            traffic reports a near miss            crash [damage] traffic hits the player's car
   collide <object> <other> [enter|stay|exit]   the physics reports a collision
   pause|resume            the application goes to or comes back from the background
-  set <Type.member> <value>    set a static setting, e.g. set Constants.Default.controllType KEYS
+  set Constants.Default.<member> <value>    set a game setting, e.g. set Constants.Default.controllType KEYS
   quit                    end (as does the end of input)
 ";
 
@@ -201,7 +201,8 @@ commands (objects are named by a unique name or the end of their path, name#2 fo
 	static void SetStatic(string member, string value)
 	{
 		int dot = member.LastIndexOf('.');
-		var type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(member[..dot])).First(t => t != null);
+		var type = typeof(Constants.Default);
+		if (member[..Math.Max(dot, 0)] != type.FullName) { Console.WriteLine("set reaches only the settings of " + type.FullName); return; }
 		var f = type.GetField(member[(dot + 1)..], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 		var p = f == null ? type.GetProperty(member[(dot + 1)..], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) : null;
 		var t = f?.FieldType ?? p.PropertyType;
