@@ -10,7 +10,7 @@ public static class WindowPrefabs
 {
 	// Blur, grayscale and camera rect, kept on a prefab: the window manager sets them up, the windows play them.
 	public static WindowAnimation[] Animations;
-	static WindowModule header, background;
+	static WindowModule header, background, empty;
 
 	public static string[] Paths => Enum.GetNames(typeof(T)).Select(n => "Windows/" + n).ToArray();
 
@@ -21,7 +21,7 @@ public static class WindowPrefabs
 		var w = Add<Window>(g, x => { x.uiCamera = g.AddComponent<UICamera>(); x.title = title; x.panels = new[] { g.AddComponent<UIPanel>() }; x.panelsInner = new UIPanel[0]; x.staticTextures = new UITexture[0]; });
 		content?.Invoke(g, w);
 		if (close) { var c = Button(g, "Close", g, "Hide"); Add<CloseWindow>(g, e => e.CloseButton = c.AddComponent<TBTap>()); }
-		var modules = tapOutside ? new[] { header, background } : new[] { header };
+		var modules = tapOutside ? new[] { header, background } : content == null ? new[] { header, empty } : new[] { header };
 		w.settings = new Window.Settings { type = time > 0 ? Window.Settings.Type.Timed : Window.Settings.Type.Manual, time = time, showSpeed = 0.3f, hideSpeed = 0.3f,
 			windowAnimations = new[] { Animations[anim] }, windowEvents = g.GetComponents<WindowEvent>(), events = new TBComponent[0], animationTweener = g.AddComponent<ME.Tweener>(),
 			windowModules = modules.Select(m => new Window.Settings.WindowModuleInit { module = m }).ToArray() };
@@ -56,6 +56,7 @@ public static class WindowPrefabs
 			anims.AddComponent<WindowAnimationCameraRect>() };
 		header = Add<ModuleHeader>(Host.NewPrefab("Header"));
 		background = Add<ModuleClose>(Host.NewPrefab("Background"));
+		empty = Add<ModuleEmpty>(Host.NewPrefab("Empty"));
 
 		Win(T.GamePause, "Pause", (g, w) => { Add<Unpause>(g, "Resume"); Add<StartRaceButton>(g, "Restart", b => b.reload = true); Add<ExitRaceButton>(g, "Exit"); }, 0, close: false);
 		Win(T.FinishGame, "Finish", (g, w) =>

@@ -576,13 +576,14 @@ public class RaceJobsTests
 		Assert.Empty(Host.Errors);
 	}
 
-	// Timed windows hide themselves after their time; Hide(delay) waits; prompts call back; the message box, error, level and prerequisite windows
+	// Timed windows hide themselves after their time (the blank module initialised with its window); Hide(delay) waits; prompts call back; the message box, error, level and prerequisite windows
 	// show their texts; the waiter swaps its loading window for the dialog; post-effect windows blur or grey out what lies beneath; "Later" hides the top window.
 	[Fact]
 	public void WindowTimingPromptsAndTexts()
 	{
 		Boot();
 		var timed = ME.Windows.Show(ME.Windows.WindowType.NoUpdatesAreAvailable);
+		Assert.Same(timed, timed.GetModule("All").GetWindow());
 		Play("wait 3.2");
 		Assert.True(timed != null);
 		Play("wait 0.5");
