@@ -229,7 +229,7 @@ public static class GameScenes
 		reviveButtons[2].AddComponent<ForceReviveButton>();
 		Add<UITexture>(ui, "Glass", t => t.enabled = false).gameObject.AddComponent<CrashTexture>();
 		Add<UITexture>(ui, "Blood", t => t.enabled = false).gameObject.AddComponent<bloodTexture>();
-		Add<UIViewport>(Cam(ui, "MiniMap").gameObject, v => { v.sourceCamera = main; v.topLeft = Go("TopLeft", ui, -3, 2).transform; v.bottomRight = Go("BottomRight", ui, -1, 1).transform; });
+		Add<UIViewport>(Cam(ui, "MiniMap").gameObject, v => { v.sourceCamera = Cam(ui, "Camera"); v.sourceCamera.orthographic = true; v.topLeft = Go("TopLeft", ui, -3, 2).transform; v.bottomRight = Go("BottomRight", ui, -1, 1).transform; });
 
 		var game = Go("Race");
 		foreach (var t in new[] { typeof(TrafficGenerator), typeof(DelayAction), typeof(LBVfxSpawnPool), typeof(WindowsTest), typeof(KeysControll) }) game.AddComponent(t);
