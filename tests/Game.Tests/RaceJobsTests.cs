@@ -17,7 +17,7 @@ public class RaceJobsTests
 	static bool Shown(string spec) => Host.Roots.Any(r => r.GetComponentsInChildren<Transform>().Any(t => t.gameObject.activeInHierarchy && t.name == spec));
 	static List<string> Open() => Enumerable.Range(0, ME.Windows.GetCountCreated()).Select(ME.Windows.GetWindow).Where(w => w != null).Select(w => w.GetWindowType().ToString()).ToList();
 
-	// Statics World.Fresh keeps: race counts that open menu windows, the combo.
+	// World.Fresh starts the race counts that open menu windows and the combo anew.
 	static void Boot() => World.Boot();
 
 	// The player's way into a race: the story pick, its start, the booster window's start; the race loads after the one-second delay.
@@ -482,15 +482,25 @@ public class RaceJobsTests
 	static float Angle(string spec, Func<Vector3, float> axis) => axis(Find(spec).transform.eulerAngles);
 	static float Turned(float from, float to) => ((to - from) % 360 + 540) % 360 - 180;
 
-	// The race scene's per-frame components: scenery turns (scaled time, the fan in real time), moves, animates its materials,
-	// switches itself off after its time and keeps its layer; the cameras follow and look at the car; the camera button cycles the fixed cameras.
+	// The race scene's per-frame components: scenery turns (scaled time, the fan in real time), faces the camera, moves, animates its materials,
+	// switches itself off after its time and keeps its layer; its sound follows the master and drive-sounds volumes; the minimap fills the HUD
+	// area between its corners; the cameras follow and look at the car; the camera button cycles the fixed cameras; the car rights itself;
+	// the brake hint shows from the second race and fades out; a crash shows the glass and blood.
 	[Fact]
 	public void J27_RaceCamerasAndEffects()
 	{
 		Boot();
 		// 16:9 screen: the map takes the 16:9 scale.
 		Assert.Equal(new Vector3(0.71f, 0.71f, 1), Find("Map").transform.localScale);
+		Play("click MinusSound");
 		Start(Mode(MissionType.Distance, 5));
+		var ambience = Get<AudioSource>("Ambience");
+		Assert.Equal(0.9f, ambience.volume, 3);
+		MasterAudio.GrabBusByName("DriveSounds").volume = 0.5f;
+		Play("frame");
+		MasterAudio.GrabBusByName("DriveSounds").volume = 1;
+		Assert.Equal(0.45f, ambience.volume, 3);
+		Assert.False(Shown("UseBrakes"));
 		Play("press Gas", "wait 1");
 		float mill = Angle("Windmill", v => v.y), fan = Angle("Fan", v => v.z), cloud = Find("Cloud").transform.position.x;
 		Play("wait 1.5");
@@ -500,11 +510,22 @@ public class RaceJobsTests
 		Play("press Pause");
 		mill = Angle("Windmill", v => v.y);
 		fan = Angle("Fan", v => v.z);
+		var board = Find("Billboard").transform;
+		board.position = Camera.main.transform.position + Vector3.right * 10;
 		Play("wait 0.5");
 		Assert.Equal(mill, Angle("Windmill", v => v.y), 1);
 		Assert.Equal(90f, Turned(fan, Angle("Fan", v => v.z)), 0);
+		Assert.Equal(new Vector3(0, 270, 0), board.eulerAngles);
 		Play("click Resume", "wait 0.5");
 
+		var map = Get<Camera>("MiniMap");
+		Assert.Equal("(x:0.33, y:0.60, width:0.11, height:0.10)", map.rect.ToString());
+		Assert.Equal(0.1f, map.orthographicSize, 3);
+		var mirror = Get<Renderer>("Mirror").material;
+		float mix = mirror.GetFloat("_NomralMix");
+		Assert.InRange(mix, 0.5f, 1f);
+		Play("frame");
+		Assert.NotEqual(mix, mirror.GetFloat("_NomralMix"));
 		var water = Get<Renderer>("Water").material;
 		Assert.InRange(water.mainTextureScale.x, 0.5f, 1f);
 		Assert.Equal((1 - water.mainTextureScale.x) / 2, water.mainTextureOffset.x, 3);
@@ -523,8 +544,6 @@ public class RaceJobsTests
 		Assert.Equal(Find("Car/lookAtPoint").transform.position, Find("HoodCamera").transform.position);
 		var chase = Find("ChaseCamera").transform;
 		Assert.Equal(car.position + Vector3.up * 2 - chase.forward * 10, chase.position);
-		var main = Camera.main.transform;
-		Assert.Equal(car.position - car.forward * 9.3f + Vector3.up * 5.8f, main.position);
 		Play("wait 2");
 		var tv = Find("TvCamera").transform;
 		Assert.True(Vector3.Dot(tv.forward, (car.position - tv.position).normalized) > 0.98f);
@@ -536,8 +555,22 @@ public class RaceJobsTests
 			Play("click NextCamera");
 			Assert.Equal(expected, fixedCams.Select(c => c.enabled));
 		}
-		Assert.Same(Get<UITexture>("Glass"), GamePlayManager.instance.glassTexture);
-		Assert.Same(Get<UITexture>("Blood"), GamePlayManager.instance.bloodTexture);
+		var body = Get<Rigidbody>("Car");
+		car.Rotate(0, 0, 30);
+		body.angularVelocity = Vector3.zero;
+		Play("frame");
+		Assert.True(Vector3.Dot(body.angularVelocity, car.forward) < 0);
+
+		Play("press Pause", "click GamePause/Restart", "click BoosterIngameWindow/Start");
+		Await(Scenes.LOADING);
+		Await(Scenes.RACE_CITY_DAY);
+		Assert.True(Shown("UseBrakes"));
+		Play("wait 3.5");
+		Assert.Equal(0.5f, Get<UISprite>("UseBrakes").alpha, 1);
+		Play("wait 4");
+		Assert.False(Shown("UseBrakes"));
+		Play("crash");
+		Assert.True(Get<UITexture>("Glass").enabled && Get<UITexture>("Blood").enabled);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -48,6 +48,7 @@ public static class World
 		NGUITools.soundVolume = 1;
 		if (keep == null) ParseConfig.ServerValues.Clear();
 		BoltNetwork.Shutdown();
+		foreach (var hint in new[] { "firstRun", "showed" }) typeof(UseBrakeNotification).GetField(hint, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		// The combo singleton hooks the race manager of the world that made it.
 		typeof(ComboManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		// Open windows leave the list only when they hide; a world torn down leaves them behind.
