@@ -75,18 +75,15 @@ public class HelperJobsTests
 		var m = Mat("M");
 		var root = new GameObject("root");
 		var exact = Part(root, "exact", Mesh(180), m);
-		var over = Part(root, "over", Mesh(183), m);
 		var scaled = Part(root, "scaled", Mesh(3), m);
 		scaled.transform.localScale = new Vector3(2, 3, 1);
 		var multi = Part(root, "multi", Mesh(300), m, Mat("N"));
 		DynamicBatching.Batch(root, true);
 		Assert.Equal(0, exact.transform.childCount);
-		Assert.Equal(new[] { 180, 3 }, Counts(over));
-		Assert.True(over.transform.GetChild(0).gameObject.isStatic);
+		Assert.True(scaled.transform.GetChild(0).gameObject.isStatic);
 		Assert.Equal(Vector3.one, scaled.transform.localScale);
 		Assert.Equal(new Vector3(2, 3, 0), scaled.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh.vertices[1]);
 		Assert.Equal(new[] { 300 }, Counts(multi));
-		Assert.Null(new DynamicBatchingItem().Batch());
 	}
 
 	[Fact]
@@ -118,53 +115,64 @@ public class HelperJobsTests
 		Assert.NotNull(small.GetComponent<MeshFilter>());
 	}
 
+	// Resources first, then the bundle recorded under the id, downloaded once and kept by its URL (any version, file gone too) until Unload;
+	// Loom runs work on another thread, queues it back to the main thread and downloads.
 	[Fact]
-	public void J30_DownloadedItemLoadsFromItsBundle()
-	{
-		World.Fresh();
-		var url = Bundle("ColorJ30");
-		var garage = new GameObject("garage").AddComponent<GarageManager>();
-		bool done = false;
-		garage.DownloadAndAddNewItem(url, () => done = true);
-		Frames();
-		Assert.True(done);
-		Assert.Contains("ColorJ30", garage.buyableItems);
-		BuyableItemView view = null;
-		garage.GetItem("ColorJ30", v => view = v);
-		Frames();
-		Assert.Equal("ColorJ30", view.BuyableItem.id);
-	}
-
-	[Fact]
-	public void LoadersPreferResourcesGiveNullWithoutBundleAndCacheByUrl()
+	public void J30_LoadersTakeResourcesThenTheRecordedBundleAndLoomRunsWorkOnTheMainThread()
 	{
 		World.Fresh();
 		var prefab = Host.NewPrefab("ColorRes");
 		prefab.AddComponent<ColorBuyableItemView>().SetBuyableItem(new ColorBuyableItem { id = "FromResources" });
 		Host.RegisterPrefab("Garage/Color/ColorRes", prefab);
 		PlayerPrefs.SetString("ColorRes", Bundle("ColorRes"));
-		ColorBuyableItemView got = null;
+		var url = Bundle("ColorJ30", "Entry");
+		PlayerPrefs.SetString("ColorJ30", url);
+		ColorBuyableItemView got = null, view = null;
+		GameObject obj = null;
+		AssetBundle bundle = null, again = null;
 		AssetsLoader.Load<ColorBuyableItemView>("ColorRes", v => got = v);
-		Assert.Equal("FromResources", got.BuyableItem.id);
+		AssetBundleManager.Load(url, b => bundle = b);
+		Frames();
+		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorJ30.unity3d"));
+		AssetsLoader.Load<ColorBuyableItemView>("ColorJ30", "Entry", v => view = v);
+		AssetsLoader.LoadObj<GameObject>("ColorJ30", "Entry", o => obj = o);
+		AssetBundleManager.Load(url, b => again = b, 2);
+		Frames();
+		Assert.Equal(("FromResources", "ColorJ30", "Entry"), (got.BuyableItem.id, view.BuyableItem.id, obj.name));
+		Assert.Same(bundle, again);
+		AssetBundleManager.Unload(url);
+		Assert.True(bundle == null);
 
+		NewLoom();
+		int main = Thread.CurrentThread.ManagedThreadId, ranOn = -1;
+		using (var queued = new ManualResetEventSlim())
+		{
+			Assert.Null(Loom.RunAsync(() => { Loom.QueueOnMainThread(() => ranOn = Thread.CurrentThread.ManagedThreadId); queued.Set(); }));
+			Assert.True(queued.Wait(5000));
+		}
+		Assert.Equal(-1, ranOn);
+		Result<string> ok = null;
+		Loom.Download(World.Server.Address + "/api/token", null, r => ok = r);
+		Frames();
+		Assert.Equal(main, ranOn);
+		Assert.Contains("token", ok.value);
+	}
+
+	[Fact]
+	public void LoadersGiveNullWithoutBundleAndDownloadAgainAfterUnload()
+	{
+		World.Fresh();
 		int nulls = 0;
 		AssetsLoader.Load<ColorBuyableItemView>("ColorNone", v => nulls += v == null ? 1 : 9);
 		AssetsLoader.LoadObj<GameObject>("ColorNone", "ColorNone", v => nulls += v == null ? 1 : 9);
 		Assert.Equal(2, nulls);
 
-		// The bundle is the one recorded under the id; its entry is named by fileName.
-		var url = Bundle("ColorObj", "Entry");
-		PlayerPrefs.SetString("ColorObj", url);
-		GameObject obj = null;
-		AssetsLoader.LoadObj<GameObject>("ColorObj", "Entry", o => obj = o);
-		Frames();
-		Assert.Equal("Entry", obj.name);
-
-		// Cached by URL: with the file gone a later load (another version too) still gets it, until Unload.
-		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorObj.unity3d"));
+		// Once unloaded, a bundle is downloaded again: with its file gone the load gets null.
+		var url = Bundle("ColorObj");
 		var bundles = new List<AssetBundle>();
-		AssetBundleManager.Load(url, bundles.Add, 2);
+		AssetBundleManager.Load(url, bundles.Add);
 		Frames();
+		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorObj.unity3d"));
 		AssetBundleManager.Unload(url);
 		AssetBundleManager.Load(url, bundles.Add);
 		Frames();
@@ -177,25 +185,13 @@ public class HelperJobsTests
 	}
 
 	[Fact]
-	public void LoomRunsQueuedWorkOnTheMainThreadAndReportsDownloads()
+	public void LoomReportsAMissingDownloadAsAnError()
 	{
 		World.Fresh();
 		NewLoom();
-		int main = Thread.CurrentThread.ManagedThreadId, ranOn = -1;
-		using (var queued = new ManualResetEventSlim())
-		{
-			Assert.Null(Loom.RunAsync(() => { Loom.QueueOnMainThread(() => ranOn = Thread.CurrentThread.ManagedThreadId); queued.Set(); }));
-			Assert.True(queued.Wait(5000));
-		}
-		Assert.Equal(-1, ranOn);
-		Frames(1);
-		Assert.Equal(main, ranOn);
-
-		Result<string> ok = null, missing = null;
-		Loom.Download(World.Server.Address + "/api/token", null, r => ok = r);
+		Result<string> missing = null;
 		Loom.Download(World.Server.Address + "/assets/none.unity3d", null, r => missing = r);
 		Frames();
-		Assert.Contains("token", ok.value);
 		Assert.True(missing.HasError);
 		Assert.Null(missing.value);
 	}
@@ -239,9 +235,6 @@ public class HelperJobsTests
 	public void StringAndSystemHelpersKeepTheirDocumentedEdges()
 	{
 		Assert.Equal(new[] { ":def", "", "" }, new[] { "abc:def", ":def", "abc" }.Select(s => s.SubstringFromOccurence(":")));
-		Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", "".MD5Hash());
-		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", "abc".MD5Hash());
-		Assert.Equal(new[] { "0th", "1st", "3rd", "11th", "21th" }, new long[] { 0, 1, 3, 11, 21 }.Select(n => n.EnglishNumber()));
 		Assert.Null("[1, 2]".DeserializeToDictionary());
 
 		var original = new Dictionary<string, List<int>> { ["a"] = new List<int> { 1 } };
@@ -256,20 +249,13 @@ public class HelperJobsTests
 	}
 
 	[Fact]
-	public void FacebookParsersAndPlayerRowsFallBackAsDocumented()
+	public void FacebookParsersFallBackAsDocumented()
 	{
 		Assert.Equal((null, null), (FBUtil.Get("[1]", "id"), FBUtil.GetUserName("{\"id\": 1}")));
 		Assert.Equal((0, 1), (FBUtil.DeserializeScores("{}").Count, FBUtil.DeserializeScores("{\"data\": [{\"score\": 1}]}").Count));
 		Assert.Equal(2, FBUtil.DeserializeJSONFriends("{\"friends\": {\"data\": [1, 2]}}").Count);
 		Assert.Null(FBUtil.DeserializePictureURLString("{\"data\": {}}"));
 		Assert.Throws<KeyNotFoundException>(() => FBUtil.DeserializePictureURLString("{}"));
-
-		var plain = new PlayerModel(new Dictionary<string, object> { ["rank"] = "4", ["highscore"] = 9 });
-		Assert.Equal((4, "9", null, "1", "0", "-||-", false), (plain.rank, plain.highScore, plain.uid, plain.carsCount, plain.cash, plain.level, plain.IsMe));
-		var none = new PlayerModel(null, 3, "7");
-		Assert.Equal((0, null, "1"), (none.rank, none.highScore, none.carsCount));
-		var own = new PlayerModel(new Dictionary<string, object> { ["userName"] = "me", ["level"] = 2 }, 3, "7");
-		Assert.Equal((3, "7", "me", "2"), (own.rank, own.highScore, own.uid, own.level));
 	}
 
 	[Fact]

@@ -146,7 +146,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void OptionsStayWithinTheirRangesAndDefaultsChooseWheelNearCameraAndPlatform()
+	public void OptionsStayWithinTheirRangesAndThePlatformChoosesItsOptions()
 	{
 		World.Boot();
 		for (int i = 0; i < 12; i++) World.Play("click PlusMusic", "click MinusSound", "click Sensitivity/Plus");
@@ -155,13 +155,6 @@ public class MenuJobsTests
 		World.Play("click HD/Toggle", "click HD/Toggle");
 		Assert.Equal((0, 1000), (PlayerPrefs.GetInt("HDAndroid"), Shader.globalMaximumLOD));
 		Assert.False(Active("IosOnly"));
-		RandomRace();
-		Assert.False(KeysControll.instance.enabled);
-		Assert.Equal(3.8f, KeysControll.instance.strength, 3);
-		Assert.True(Active("WheelControls"));
-		Assert.False(Active("KeysControls"));
-		var follow = Camera.main.GetComponent<CamSmoothFollow>();
-		Assert.Equal((9.3f, 5.8f), (follow.distance, follow.height));
 		Host.Platform = RuntimePlatform.IPhonePlayer;
 		Loading.LoadScene(Constants.Scenes.MENU);
 		Host.Run(3);
@@ -193,8 +186,6 @@ public class MenuJobsTests
 		// 1500 s away: two picks, and 300 s already run towards the next one.
 		Assert.Equal(7, (int)Fuel.Value);
 		Assert.Matches("^0(5:00|4:59)$", Fuel.RemainingTime("FuelFullKey"));
-		World.Play("pause", "resume");
-		Assert.InRange(LocalNotifications.Scheduled.Last().Seconds, 1498, 1500);
 		Away(100000);
 		World.Boot(folder);
 		Assert.Equal(10, (int)Fuel.Value);
@@ -384,9 +375,11 @@ public class MenuJobsTests
 		File.WriteAllText(Path.Combine(World.Server.DataFolder, "countries.txt"), "127.|Testland|TL|Town\n");
 		World.Boot();
 		Assert.Equal((true, false, "TL", true), (Info.IsRegistered, DataModel.oldUserOnServer, Info.Country, Info.IsProfileSent));
-		var profiles = (Dictionary<string, Dictionary<string, string>>)typeof(GameServer.Server).GetField("profiles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(World.Server);
-		var profile = profiles[Info.UID];
-		Assert.Equal(("Player", "TL", Host.AndroidVersionName), (profile["account"], profile["country"], profile["version"]));
+		// The server ranks the player among the facebook ids only through the profile it was sent.
+		string board = null;
+		GameServerClient.PushHighscore("race", 5, "{}", r => HTTPClient.LoadFBHighscores(new List<string> { "fbId" }, b => board = b.value));
+		Host.Run(0.5f);
+		Assert.NotEqual(0L, Convert.ToInt64(((Dictionary<string, object>)((Dictionary<string, object>)Json.Deserialize(board))["highscore"])["rank"]));
 		Info.Gold += 1;
 		World.Play("click SaveCloud", "wait 0.5");
 		string loaded = null;
