@@ -121,6 +121,6 @@ public static class Catalogue
 
 	// The map texts of each mission type, with and without cops.
 	public static MissionDescription[] Descriptions() => (from t in new[] { MT.Distance, MT.TimeTrial, MT.Erasing, MT.FreeRide, MT.TimeTrial | MT.Distance } from cops in new[] { false, true }
-		select new MissionDescription { TitleKey = Localization.Get((t == (MT.TimeTrial | MT.Distance) ? MT.TimeTrial : t).ToString()), type = t, copsEnabled = cops, IconTexture = Art(t + "Icon"),
+		select new MissionDescription { TitleKey = (t == (MT.TimeTrial | MT.Distance) ? MT.TimeTrial : t).ToString(), type = t, copsEnabled = cops, IconTexture = Art(t + "Icon"),
 			DescriptionKey = cops ? "PursuitStatKey" : "MissionStatKey" }).ToArray();
 }

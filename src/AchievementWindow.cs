@@ -31,6 +31,7 @@ public class AchievementWindow : MonoBehaviourExt
         if (!string.IsNullOrEmpty(description))
             descriptionLabel.text = description;
         achievementShowable.Show();
+        StopAllCoroutines();
         StartCoroutine(WaitAndCall(3.0f, () => achievementShowable.Hide()));
     }
 

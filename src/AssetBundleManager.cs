@@ -65,7 +65,7 @@ public class AssetBundleManager : MonoBehaviour
                 yield break;
             }
 
-			assetBundles.Add(url, www.assetBundle);
+			assetBundles[url] = www.assetBundle;
 			
 			callback.CallCallback(www.assetBundle);
         }

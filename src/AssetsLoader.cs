@@ -74,7 +74,7 @@ public class AssetsLoader
 		}
 
 		AssetBundleManager.Load (fileName, (bundle) => {
-			T 	bundledResource = bundle.Load (bundleName) as T;
+			T 	bundledResource = bundle == null ? null : bundle.Load (bundleName) as T;
 		
 			callback.CallCallback (bundledResource);
 		});
@@ -89,9 +89,9 @@ public class AssetsLoader
 		}
 
 		AssetBundleManager.Load (fileName, (bundle) => {
-			GameObject 	bundledResource = bundle.Load (bundleName) as GameObject;			
+			GameObject 	bundledResource = bundle == null ? null : bundle.Load (bundleName) as GameObject;			
 		
-			callback.CallCallback (bundledResource.GetComponent<T> ());
+			callback.CallCallback (bundledResource == null ? null : bundledResource.GetComponent<T> ());
 		});
 	}
 

@@ -340,11 +340,12 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
     }
 
     /// <summary>
-    /// Only the stat that belongs to the changed upgrade type is recounted. Other slot types leave
-    /// the stats as they are.
+    /// The bonus of the installed parts is recounted, and only the stat that belongs to the
+    /// changed upgrade type. Other slot types leave the other stats as they are.
     /// </summary>
     private void UpdateStats(BuyableItemType itemType)
     {
+        CountBonus();
         switch (itemType)
         {
             case BuyableItemType.Health:

@@ -188,8 +188,8 @@ public class CopCollide : MonoBehaviour
 			else
 			{
 				carvisual.crashEffect.transform.position = transform.position+transform.forward * 2f;
-				carvisual.crashEffect.Play();
 			}
+			carvisual.crashEffect.Play();
 		}
 
 		if (CopDirectionVFX.instance != null)

@@ -47,7 +47,7 @@ public class DynamicScrollView : MonoBehaviour
         {
             var item = scrollDelegate.ObjectAtIndex(i);
             // Items must be parented before Reposition so that the grid lays them out.
-            item.SetParent(grid.gameObject);
+            if (grid != null) item.SetParent(grid.gameObject);
             currentItems.Add(item);
         }
         if (grid != null)

@@ -25,12 +25,12 @@ public class EldenexGameParams : MonoBehaviour
     #region main
 
     /// <summary>
-    /// Parses every field; any non-numeric text throws before the race starts. Random.Range(2, 6)
-    /// picks a map index from 2 to 5.
+    /// Parses every field; any non-numeric text throws before the race starts and the info is kept
+    /// as it was. Random.Range(2, 6) picks a map index from 2 to 5.
     /// </summary>
     public void OnClick()
     {
-        var info = EldenexParametersInfo.info = new EldenexParametersInfo();
+        var info = new EldenexParametersInfo();
         info.trafficSpeed = float.Parse(trafSpeed.text);
         info.trafficDensity = float.Parse(trafDensity.text);
         info.reverseTrafficSpeed = float.Parse(reverseTrafSpeed.text);
@@ -43,6 +43,7 @@ public class EldenexGameParams : MonoBehaviour
         info.health = float.Parse(health.text);
         info.distance = float.Parse(distance.text);
         info.time = int.Parse(time.text);
+        EldenexParametersInfo.info = info;
         int test = Random.Range(2, 6);
         Loading.sceneName = RaceManager.MapForResult(test);
         StartRaceButton.StartRace();

@@ -106,9 +106,8 @@ public class EldenexSettings : MonoBehaviour
         distance.Value = float.Parse(nums[0]);
         time.Value = float.Parse(nums[1]);
         copsStars.Value = int.Parse(nums[2]);
-        // Saved floats with fractions would make int.Parse throw here.
-        trafficDensity.Value = int.Parse(nums[3]);
-        trafficSpeed.Value = int.Parse(nums[4]);
+        trafficDensity.Value = float.Parse(nums[3]);
+        trafficSpeed.Value = float.Parse(nums[4]);
         cops.value = bool.Parse(nums[5]);
     }
 

@@ -184,11 +184,10 @@ public class F2PTimeManager : SaveableMonobehaviour, IF2PTimeManager
         // gives 2 picks and a timestamp 300 s in the past.
         int secondsPassed = (int)(UnbiasedTime.Instance.Now() - timeStamp).TotalSeconds;
         int availPicks = Math.Max(secondsPassed / PICK_TIME, 0);
-        // Writes the field directly, which skips the Value setter, its timestamp reset and
-        // OnPickChanged.
+        // Writes the field directly, which skips the Value setter and its timestamp reset.
         current = Mathf.Clamp(current + availPicks, 0, Size);
         timeStamp = UnbiasedTime.Instance.Now().AddSeconds(-secondsPassed % PICK_TIME);
-        OnPickSizeChanged.CallCallback(this);
+        OnPickChanged.CallCallback(this);
         MarkAsChanged();
     }
 

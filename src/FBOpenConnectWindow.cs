@@ -32,13 +32,14 @@ public class FBOpenConnectWindow : MonoBehaviourExt
     }
     
     /// <summary>
-    /// The texture is assigned only after the download finishes.
+    /// The texture is assigned only after the download finishes without an error.
     /// </summary>
     IEnumerator LoadPicture(string url) {
         Debug.LogWarning("url "+url);
-        WWW www = new WWW(url); 
-        yield return www; 
-        texture.mainTexture = www.texture;
+        using (WWW www = new WWW(url)) {
+            yield return www; 
+            if (www.error == null) texture.mainTexture = www.texture;
+        }
     }
     
 }

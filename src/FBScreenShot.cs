@@ -24,10 +24,10 @@ public class FBScreenShot : MonoBehaviour
 
     private void HandleSocialNetworkChanged()
     {
-        // The texture is hidden when logged out but never switched back on here after a later
-        // login.
+        // The texture is hidden when logged out and shown again after a later login.
         if (SocialNetworkManager.CurrentSocial.IsLoggedIn)
         {
+            socNetworkTexture.gameObject.SetActive(true);
             socNetworkTexture.mainTexture = (SocialNetworkManager.CurrentSocial is VKSocialNetwork) ? vkTexture : fbTexture;
         }
         else

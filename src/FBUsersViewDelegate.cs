@@ -16,13 +16,13 @@ public class FBUsersViewDelegate : ScrollViewDelegate
     }
  
     /// <summary>
-    /// The query result replaces the whole list. The callback is queued to the main thread because
-    /// what follows touches Unity objects.
+    /// The query result replaces the whole list; a failed query keeps it. The callback is queued to
+    /// the main thread because what follows touches Unity objects.
     /// </summary>
     void FindUsers(System.Action callback)
     {
         var objs =   ParseUser.Query.FindAsync().ContinueWith(t => {
-            parseUsers = t.Result.ToList();
+            if (!t.IsFaulted && !t.IsCanceled) parseUsers = t.Result.ToList();
             
             Loom.QueueOnMainThread(callback);  
         });

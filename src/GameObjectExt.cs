@@ -13,7 +13,7 @@ public static class GameObjectExt
 
     public static void SetLayer( this GameObject go, string name)
     {
-        go.layer = LayerMask.NameToLayer( "Window" );
+        go.layer = LayerMask.NameToLayer( name );
     }
 
 	public static void RemoveChildren( this Transform transform )

@@ -137,7 +137,7 @@ public class HTTPClient
 		foreach(var user in users) {
 			sb.Append(user+",");
 		}
-		sb.Remove(sb.Length-1,1);
+		if(users.Count > 0) sb.Remove(sb.Length-1,1);
 		sb.Append(']');
 		
 		var options = new Dictionary<string,string> {{"ids",sb.ToString()}};
@@ -183,7 +183,7 @@ public class HTTPClient
 			string token = null;
 			if(!result.HasError) {
 				var dict = Json.Deserialize(result.value) as Dictionary<string,object>;
-				if(dict.ContainsKey("token"))
+				if(dict != null && dict.ContainsKey("token"))
 					token = (string)dict["token"];
 			}
 			callback(token);

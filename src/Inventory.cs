@@ -16,18 +16,19 @@ public event Action<CarBuyableItem> CarChangedEvent;
 
 /// <summary>
 /// The callback may run later, so boughtCars and CurrentCar stay at their old values until the
-/// asset loads.
+/// asset loads. The new list is in place before CurrentCar is set, so the car changed event
+/// already finds the new car.
 /// </summary>
 public void ResetInventory()
 {
     AssetsLoader.Load<CarBuyableItemView>("CarAstar", (CarBuyableItemView carView) => {
         var carClone = carView.CarBuyableItem.Clone() as CarBuyableItem;
-        CurrentCar = carClone;
 
         boughtCars = new List<CarBuyableItem> ()
         {
             carClone
         };
+        CurrentCar = carClone;
     });
 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using Parse;
 using UnityEngine;
@@ -47,9 +48,9 @@ public class LaikaConfig : MonoBehaviour
         var lastUpdate = ObscuredPrefs.GetString(LAST_UPDATE);
         if (!string.IsNullOrEmpty(lastUpdate))
         {
-            // The stored text comes from DateTime.Now.ToString(), so writing and parsing both use
-            // the current culture's format.
-            lastFetchedDate = DateTime.Parse(lastUpdate);
+            // The stored text is written and parsed in the invariant culture, so a change of the
+            // device's locale still reads it.
+            lastFetchedDate = DateTime.Parse(lastUpdate, CultureInfo.InvariantCulture);
         }
 
         // Skips the fetch while the last stored refresh is under twelve hours old; with nothing
@@ -61,9 +62,9 @@ public class LaikaConfig : MonoBehaviour
 
         ParseConfig.GetAsync().OnMainThread().Then(t =>
         {
-            if (!t.IsCompleted) return;
+            if (t.IsFaulted || t.IsCanceled) return;
 
-            ObscuredPrefs.SetString(LAST_UPDATE, DateTime.Now.ToString());
+            ObscuredPrefs.SetString(LAST_UPDATE, DateTime.Now.ToString(CultureInfo.InvariantCulture));
         });
     }
 }

@@ -73,7 +73,7 @@ public class LevelManager : MonoBehaviour
 
 	/// <summary>
 	/// levels[Level] holds the threshold for the next level; reaching it moves the player to the
-	/// level after it.
+	/// level after it. At the last level of the table there is no level after it.
 	/// </summary>
 	public void OnPlayerExpChanged(PlayerInfo playerInfo)
 	{
@@ -82,7 +82,7 @@ public class LevelManager : MonoBehaviour
 		var plusOneLevel = GetLevel(playerInfo.Level + 1);
 		var levelUpGUI = LevelUpGUI.instance;
 
-		if (playerInfo.Exp >= nextLevel.exp)
+		if (playerInfo.Exp >= nextLevel.exp && playerInfo.Level + 1 < levels.Count)
         {
 	        // More than one level crossed at once: exp is set halfway into the new band, e.g.
 	        // thresholds 100 and 200 give 150, so only one level is gained per change.
@@ -91,8 +91,6 @@ public class LevelManager : MonoBehaviour
 		        playerInfo.SetExpSilent(nextLevel.exp + (plusOneLevel.exp - nextLevel.exp)/2);
 	        }
 
-	        // levels[level] below is indexed directly and throws if level is past the end of the
-	        // table.
 	        ChangeLevel(plusOneLevel.level);
 
 	        if (levelUpGUI != null)

@@ -204,8 +204,9 @@ public class MaterialManager : MonoBehaviour
         }
 
         Color targetProp = mat.GetColor( matName );
-        // Equal values need no tween. The comparison is exact, so even a tiny difference animates.
-        if( prop == targetProp )
+        // Equal values need no tween, except the one that calls Change. The comparison is exact,
+        // so even a tiny difference animates.
+        if( prop == targetProp && !complete )
         {
             return;
         }
@@ -252,6 +253,7 @@ public class MaterialManager : MonoBehaviour
     /// </summary>
     void ChangeColorImmediateInstance( CarResources car, Material mat )
     {
+        KillTweeners();
         carResources = car;
         UpdateValues( mat );
         Change();

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -71,21 +72,20 @@ public class NetworkPoint : MonoBehaviour
 
     public void sendInputSteer(float val)
     {
-        DataModel.Multiplayer.SendCommandToOtherone("InputSteer", val.ToString(), false);
+        DataModel.Multiplayer.SendCommandToOtherone("InputSteer", val.ToString(CultureInfo.InvariantCulture), false);
     }
 
     public void InputSteer(string param)
     {
-        // float.Parse uses the current culture on both ends; the sender's ToString must produce a
-        // form the receiver can parse, or this throws.
-        float num = float.Parse(param);
+        // Both ends write and parse numbers in the invariant culture, whatever the device's locale.
+        float num = float.Parse(param, CultureInfo.InvariantCulture);
         networkCarControl.steerInput = num;
         Debug.Log("steer: " + param + " val: " + num + " ava.steerInput: " + networkCarControl.steerInput);
     }
 
     public void sendInputGas(float gas, int gear)
     {
-        string text = gas + "," + gear;
+        string text = gas.ToString(CultureInfo.InvariantCulture) + "," + gear;
         DataModel.Multiplayer.SendCommandToOtherone("InputGas", text, false);
     }
 
@@ -98,20 +98,20 @@ public class NetworkPoint : MonoBehaviour
         });
         if (array.Length == 2)
         {
-            networkCarControl.motorInput = float.Parse(array[0]);
+            networkCarControl.motorInput = float.Parse(array[0], CultureInfo.InvariantCulture);
             networkCarControl.gearInput = int.Parse(array[1]);
         }
     }
 
     public void sendInputBrakes(float val)
     {
-        DataModel.Multiplayer.SendCommandToOtherone("InputBrakes", val.ToString(), false);
+        DataModel.Multiplayer.SendCommandToOtherone("InputBrakes", val.ToString(CultureInfo.InvariantCulture), false);
     }
 
 
     public void InputBrakes(string param)
     {
-        networkCarControl.handbrakeInput = float.Parse(param);
+        networkCarControl.handbrakeInput = float.Parse(param, CultureInfo.InvariantCulture);
     }
 
     public void sendMyData(Vector3 pos, Vector3 dir, Vector3 vel, Vector3 angvel)
@@ -119,13 +119,13 @@ public class NetworkPoint : MonoBehaviour
         // Wire format: four groups "x,y,z" joined by ';' in the order position, euler angles,
         // velocity, angular velocity, each value with five decimals. receiveOtherData depends on
         // this exact layout.
-        string text = pos.x.ToString("0.00000") + "," + pos.y.ToString("0.00000") + "," + pos.z.ToString("0.00000") + ";";
+        string text = pos.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + pos.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + pos.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
         string text2 = text;
-        text = text2 + dir.x.ToString("0.00000") + "," + dir.y.ToString("0.00000") + "," + dir.z.ToString("0.00000") + ";";
+        text = text2 + dir.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
         text2 = text;
-        text = text2 + vel.x.ToString("0.00000") + "," + vel.y.ToString("0.00000") + "," + vel.z.ToString("0.00000") + ";";
+        text = text2 + vel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
         text2 = text;
-        text = text2 + angvel.x.ToString("0.00000") + "," + angvel.y.ToString("0.00000") + "," + angvel.z.ToString("0.00000");
+        text = text2 + angvel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.z.ToString("0.00000", CultureInfo.InvariantCulture);
         DataModel.Multiplayer.SendCommandToOtherone("receiveOtherData", text, false);
     }
 
@@ -154,9 +154,9 @@ public class NetworkPoint : MonoBehaviour
             if (array2.Length == 3)
             {
                 Vector3 pos;
-                pos.x = float.Parse(array2[0]);
-                pos.y = float.Parse(array2[1]);
-                pos.z = float.Parse(array2[2]);
+                pos.x = float.Parse(array2[0], CultureInfo.InvariantCulture);
+                pos.y = float.Parse(array2[1], CultureInfo.InvariantCulture);
+                pos.z = float.Parse(array2[2], CultureInfo.InvariantCulture);
                 newPosition = pos;
                 // The start point is where the car is drawn now, not the last target, so a late
                 // packet continues smoothly from wherever the previous lerp stopped.
@@ -169,9 +169,9 @@ public class NetworkPoint : MonoBehaviour
             if (array3.Length == 3)
             {
                 Vector3 euler;
-                euler.x = float.Parse(array3[0]);
-                euler.y = float.Parse(array3[1]);
-                euler.z = float.Parse(array3[2]);
+                euler.x = float.Parse(array3[0], CultureInfo.InvariantCulture);
+                euler.y = float.Parse(array3[1], CultureInfo.InvariantCulture);
+                euler.z = float.Parse(array3[2], CultureInfo.InvariantCulture);
                 // Euler angles are turned into a quaternion by briefly assigning them to the
                 // transform, then the shown rotation is restored so the slerp starts from it.
                 Quaternion rotation = networkCarControl.transform.rotation;
@@ -187,9 +187,9 @@ public class NetworkPoint : MonoBehaviour
             if (array4.Length == 3)
             {
                 Vector3 velocity;
-                velocity.x = float.Parse(array4[0]);
-                velocity.y = float.Parse(array4[1]);
-                velocity.z = float.Parse(array4[2]);
+                velocity.x = float.Parse(array4[0], CultureInfo.InvariantCulture);
+                velocity.y = float.Parse(array4[1], CultureInfo.InvariantCulture);
+                velocity.z = float.Parse(array4[2], CultureInfo.InvariantCulture);
                 // Velocities are applied straight away rather than smoothed, so physics keeps
                 // moving the car between packets.
                 networkCarControl.GetComponent<Rigidbody>().velocity = velocity;
@@ -201,9 +201,9 @@ public class NetworkPoint : MonoBehaviour
             if (array5.Length == 3)
             {
                 Vector3 angularVelocity;
-                angularVelocity.x = float.Parse(array5[0]);
-                angularVelocity.y = float.Parse(array5[1]);
-                angularVelocity.z = float.Parse(array5[2]);
+                angularVelocity.x = float.Parse(array5[0], CultureInfo.InvariantCulture);
+                angularVelocity.y = float.Parse(array5[1], CultureInfo.InvariantCulture);
+                angularVelocity.z = float.Parse(array5[2], CultureInfo.InvariantCulture);
                 networkCarControl.GetComponent<Rigidbody>().angularVelocity = angularVelocity;
             }
         }

@@ -99,7 +99,7 @@ public class PickGenerator : MonoBehaviour
 		if(pickRaceMode.starMission){
 			element.TitleLabel.text = pickRaceMode.MissionName;
 		}else{
-			element.TitleLabel.text = missionDescr.TitleKey;
+			element.TitleLabel.text = Localization.Get(missionDescr.TitleKey);
 		}
 		element.DescriptionLabel.text = Localization.Get(missionDescr.DescriptionKey); 
 		if(element.DifficultyLine != null) element.DifficultyLine.SetDifficulty(element.pickRaceMode.raceColor, element.pickRaceMode.difficultyStars);
@@ -180,7 +180,7 @@ public class PickGenerator : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		used.Clear();
+		if(used != null) used.Clear();
 		used = null;
 	}
 	

@@ -354,7 +354,7 @@ public class Race
 	private bool CanBeChanged(object oldObj, object newObj)
 	{
 		// Killed still allows changes so Kill can zero health and a revive can restore it.
-		return (Status == RaceState.Playing || Status == RaceState.Killed) && oldObj != newObj;
+		return (Status == RaceState.Playing || Status == RaceState.Killed) && !Equals(oldObj, newObj);
 	}
 
 	private bool CanBeChanged(float value)

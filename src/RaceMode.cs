@@ -119,15 +119,13 @@ public class RaceMode : MonoBehaviour {
 
     void OnDestroy()
     {
-        // Unsubscribes from Race.pickRaceMode's actions, which may differ from the pickRace this
-        // object subscribed to.
-        if (Race.pickRaceMode == null) return;
-        List<UserAction> actions = Race.pickRaceMode.userAction;
-        if (actions == null)
-            return;
-        foreach (UserAction userAction in actions) {
-            userAction.StatusChangedEvent  -= CheckFinished;
-        }
+        // Unsubscribes from the actions of the pickRace this object subscribed to.
+        if (pickRace == null) return;
+        List<UserAction> actions = pickRace.userAction;
+        if (actions != null)
+            foreach (UserAction userAction in actions) {
+                userAction.StatusChangedEvent  -= CheckFinished;
+            }
         if ( DataModel.Instance != null && DataModel.RaceManager != null)
         {
             if ((pickRace.missionType & Constants.MissionType.Distance) > 0) {

@@ -2,9 +2,8 @@ using UnityEngine;
 
 public class RegisterOL_timeGui : MonoBehaviour {
 
-	// Use this for initialization
-	void Start () {
-		// Runs once only; if the motor does not exist yet, the label is never registered.
+	// Runs each frame until the motor exists and the label is registered with it.
+	void Update () {
 		if(LocalPlayer.instance.motor!=null)
 		{
 			LocalPlayer.instance.motor.opposingLaneTime = GetComponent<UILabel>();

@@ -38,11 +38,13 @@ public class ShowFullScreenAds : MonoBehaviour {
 			if(AdFailedToLoad != null) {
 				AdFailedToLoad(interstitial);
 			}
+			interstitial.Destroy();
 		};
 		interstitial.AdClosed += (sender, args) => {
 			if(AdClosed != null) {
 				AdClosed(interstitial);
 			}
+			interstitial.Destroy();
         };
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);

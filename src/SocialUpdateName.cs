@@ -4,18 +4,17 @@ using UnityEngine;
 public class SocialUpdateName : MonoBehaviour
 {
     public UILabel label;
+    private ISocialNetwork currentNetwork;
 
     private void Start()
     {
-        var currentNetwork = SocialNetworkManager.CurrentSocial;
-        // Handlers are bound to the network current at Start; after a switch, OnDestroy removes
-        // them from whichever network is current then.
+        currentNetwork = SocialNetworkManager.CurrentSocial;
+        // Handlers are bound to the network current at Start, and OnDestroy removes them from it.
         currentNetwork.LoggedIn += OnUserLoaded;
     }
 
     private void OnDestroy()
     {
-        var currentNetwork = SocialNetworkManager.CurrentSocial;
         currentNetwork.LoggedIn -= OnUserLoaded;
     }
 
@@ -23,9 +22,9 @@ public class SocialUpdateName : MonoBehaviour
     {
         label.text = DataModel.PlayerInfo.PlayerName;
 
-        // The name is fetched only while the network reports not logged in, passing false as the
+        // The name is fetched only while the network reports logged in, passing false as the
         // last argument to GetMe.
-        if (!network.IsLoggedIn)
+        if (network.IsLoggedIn)
         {
             network.GetMe(result =>
             {

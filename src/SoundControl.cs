@@ -5,12 +5,14 @@ public class SoundControl : MonoBehaviour {
 
     GroupBus ingamebus;
     public bool isIngameSound = true;
+    float startVolume;
 
 	/// <summary>
 	/// Scales the starting volume by the master level and looks up the DriveSounds bus once.
 	/// </summary>
 	void Awake () {
         audio.volume *= MasterAudio.MasterVolumeLevel;
+        startVolume = audio.volume;
 
         ingamebus = MasterAudio.GrabBusByName("DriveSounds");
 	}
@@ -18,7 +20,7 @@ public class SoundControl : MonoBehaviour {
 	void Update () {
         if (isIngameSound)
         {
-            audio.volume *= ingamebus.volume;
+            audio.volume = startVolume * ingamebus.volume;
         }
 	}
 }

@@ -32,6 +32,7 @@ public class SuccessFinishVisual : IAnimation
 		
 		// Простая инициализация
 		timer = 0;
+		attempts = 0;
 		calledFinish = false;
 		
 		FinishCameraEnabler.Instance.Activate();

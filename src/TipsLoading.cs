@@ -27,9 +27,8 @@ public class TipsLoading : MonoBehaviour
 
     public void ShowNextTip() {
         label.text = Localization.Get(tipsKeys[lastTipNum]);
-        // The saved index may equal Count; the next Start wraps it, but a second ShowNextTip call
-        // would throw.
-        lastTipNum++;
+        // The index wraps to the first tip after the last one.
+        lastTipNum = (lastTipNum + 1) % tipsKeys.Count;
         PlayerPrefs.SetInt("LastTipNum", lastTipNum);
         
 

@@ -467,14 +467,13 @@ public class Window : MonoBehaviourExt
         {
             if (this.windowModules != null)
             {
-                var index = 0;
                 foreach (WindowModuleInit module in this.windowModules)
                 {
                     if (module.module.IsAvailable(fromObject) == false)
                         continue;
-                    // Each initialised module is written into the next slot in order; unavailable
-                    // modules are skipped, so available ones shift forward into earlier slots.
-                    this.windowModules[index++].module = ME.Windows.InitModule(window, module.module, module.depth);
+                    // Each initialised module takes the place of its prefab in its own slot;
+                    // unavailable modules are skipped and keep theirs.
+                    module.module = ME.Windows.InitModule(window, module.module, module.depth);
                 }
             }
         }

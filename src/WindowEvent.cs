@@ -38,7 +38,8 @@ public class WindowEvent : MonoBehaviourExt
     }
 
     /// <summary>
-    /// Unsubscribes from the stored window; the window parameter goes unused.
+    /// Unsubscribes from the stored window, so a later OnInit subscribes again; the window
+    /// parameter goes unused.
     /// </summary>
     void DeInit_INTERNAL(Window window)
     {
@@ -46,6 +47,7 @@ public class WindowEvent : MonoBehaviourExt
         this.window.OnShowEnd -= this.OnShowEnd;
         this.window.OnHideStart -= this.OnHideStart;
         this.window.OnHideEnd -= this.OnHideEnd_INTERNAL;
+        this.inited = false;
     }
 
     public Window GetWindow()

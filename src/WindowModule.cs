@@ -68,6 +68,7 @@ public class WindowModule : MonoBehaviourExt
     {
         this.window.OnShowStart -= OnShowStart_INTERNAL;
         this.window.OnHideEnd -= OnHideEnd_INTERNAL;
+        this.inited = false;
     }
 
     /// <summary>
@@ -107,8 +108,7 @@ public class WindowModule : MonoBehaviourExt
     void OnHideEnd_INTERNAL(Window window)
     {
         this.OnHideEnd(window);
-        // Handlers are removed after the hide ends, but inited stays true, so calling OnInit again
-        // would not subscribe again.
+        // Handlers are removed after the hide ends; calling OnInit again subscribes them again.
         this.DeInit_INTERNAL(window);
     }
 

@@ -199,7 +199,7 @@ public class cameraOrbitGarage : MonoBehaviour {
 	[ContextMenu("jump")]
 	public void Jump()
 	{
-		StartCoroutine("JumpRight");
+		StartCoroutine(JumpRight(0f));
 	}
 	
 	/// <summary>

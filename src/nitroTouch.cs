@@ -34,6 +34,8 @@ public class nitroTouch : MonoBehaviour
 
 	public void OnDisable()
 	{
+		// A boost held while the button goes away ends, and the "off" sprite is back for the next enable.
+		if (usage) OnFingerUp(null);
 		if (tb_down != null)
 		{
 			tb_down.OnFingerDown -=OnFingerDown;

@@ -176,9 +176,9 @@ namespace ME {
 		public static void OnWindowDestroy(MonoBehaviourExt obj) {
 			var window = obj as Window;
 			if (window != null) {
-				// Lowers the depth counter once per destroyed window so it stays matched with the
-				// adds in GetNextDepth.
-				Windows.instance.currentDepth -= Windows.instance.depthStep;
+				// Lowers the depth counter once per destroyed window without a static depth, so it
+				// stays matched with the adds in GetNextDepth.
+				if (window.settings.depthIsStatic == false) Windows.instance.currentDepth -= Windows.instance.depthStep;
 				window.OnDestroyEvent -= OnWindowDestroy;
 				if (window.settings.registerCameraEvents == true) Windows.UnregisterCamera(window.camera);
 
@@ -197,8 +197,7 @@ namespace ME {
 		}
 
 		public static void OnWindowCreate(Window window, object fromObject) {
-			// Windows with a static depth keep their camera depth and do not advance the counter,
-			// though the destroy handler still lowers it for them.
+			// Windows with a static depth keep their camera depth and do not advance the counter.
 			if (window.settings.depthIsStatic == false) window.camera.depth = Windows.GetNextDepth();
 			window.transform.position = Windows.GetNextPosition();
 			
@@ -256,18 +255,17 @@ namespace ME {
 		}
 
 		/// <summary>
-		/// Same as Show, but the window is added to the list only after Init, and the yes and no
-		/// callbacks are registered before it is shown.
+		/// Same as Show, but the yes and no callbacks are registered before the window is shown.
 		/// </summary>
 		public static Window ShowPrompt(WindowType windowType, UnityEngine.Object fromObject, System.Action<Window> onYes, System.Action<Window> onNo) {
 			var window = Instantiate_INTERNAL(windowType);
 			UnityEngine.Object.DontDestroyOnLoad(window);
+			Windows.windows.Add(window);
 			Windows.OnWindowCreate(window, fromObject);
 			window.Init(windowType, fromObject);
 			window.RegisterEvent(EventHandlerType.BUTTON_YES, onYes);
 			window.RegisterEvent(EventHandlerType.BUTTON_NO, onNo);
 			window.OnDestroyEvent += OnWindowDestroy;
-			Windows.windows.Add(window);
 			window.OnEvent += OnPromptEvent;
 			window.Show();
 			return window;
