@@ -174,18 +174,29 @@ public class HelperJobsTests
 		AssetsLoader.LoadObj<GameObject>("ColorNone", "ColorNone", v => nulls += v == null ? 1 : 9);
 		Assert.Equal(2, nulls);
 
-		// Once unloaded, a bundle is downloaded again: with its file gone the load gets null.
+		// Two loads of one URL before it has arrived both get the bundle.
 		var url = Bundle("ColorObj");
 		var bundles = new List<AssetBundle>();
 		AssetBundleManager.Load(url, bundles.Add);
+		AssetBundleManager.Load(url, bundles.Add);
 		Frames();
+		// A bundle without the entry, or a recorded bundle that cannot be had, gives null.
+		PlayerPrefs.SetString("ColorObj", url);
+		PlayerPrefs.SetString("ColorGone", World.Server.Address + "/assets/item_ColorGone.unity3d");
+		AssetsLoader.Load<ColorBuyableItemView>("ColorObj", "Missing", v => nulls += v == null ? 1 : 9);
+		AssetsLoader.Load<ColorBuyableItemView>("ColorGone", v => nulls += v == null ? 1 : 9);
+		AssetsLoader.LoadObj<GameObject>("ColorGone", "ColorGone", v => nulls += v == null ? 1 : 9);
+		Frames();
+		Assert.Equal(5, nulls);
+		// Once unloaded, a bundle is downloaded again: with its file gone the load gets null.
 		File.Delete(Path.Combine(World.Server.DataFolder, "assets", "item_ColorObj.unity3d"));
 		AssetBundleManager.Unload(url);
 		AssetBundleManager.Load(url, bundles.Add, 2);
 		Frames();
-		Assert.Equal(2, bundles.Count);
+		Assert.Equal(3, bundles.Count);
 		Assert.NotNull(bundles[0]);
-		Assert.Null(bundles[1]);
+		Assert.NotNull(bundles[1]);
+		Assert.Null(bundles[2]);
 
 		Assert.Equal("Car1", AssetsLoader.GetIdFromUrl("http://127.0.0.1:80/a/item_Car1.unity3d"));
 		Assert.Null(AssetsLoader.GetItemDirectory("Wheel"));

@@ -224,6 +224,10 @@ public class MenuJobsTests
 		World.Play("click SelectMissionWindow/Close", "wait 1", "click MissionPick");
 		Assert.Same(story.pickRaceMode, Race.pickRaceMode);
 		Assert.Equal(new[] { "SelectMissionStory" }, Open());
+		// Random picks are titled with their mission type's text: a time trial from the designer.
+		World.Play("click SelectMissionStory/Close", "wait 1", "click Designer", "click Settings/distanceToggle", "click Settings/timeTrial", "click EldenexSettings/Close", "wait 1");
+		Menu();
+		Assert.Equal("Time trial", Get<MapPickElementRandom>("RandomPick#1").TitleLabel.text);
 	}
 
 	[Fact]
@@ -315,6 +319,11 @@ public class MenuJobsTests
 		World.Play("click Designer");
 		Assert.Equal("2.5", Text("distance/Value"));
 		Assert.True(Get<UIToggle>("Settings/cops").value);
+		// Saved traffic values with a fraction are restored too.
+		World.Play("click EldenexSettings/Close", "wait 1");
+		PlayerPrefs.SetString("EldenexSettings", "2.5;60;0;45.5;52.5;True;");
+		World.Play("click Designer");
+		Assert.Equal(("45.5", "52.5"), (Text("trafficDensity/Value"), Text("trafficSpeed/Value")));
 		World.Play("click EldenexSettings/Close", "wait 1", "click DesignerRace", "click NearMissCount/Plus", "click EldenexActions/Close", "wait 1");
 		Assert.Equal("6;5;5;", PlayerPrefs.GetString("EldenexSettingsAction"));
 		World.Play("click DesignerRace");

@@ -315,7 +315,7 @@ public class RaceJobsTests
 		Assert.Equal(CopBotAi.Mode.PURSUIT, cop.copMode);
 		Play("collide Cop Traffic");
 		Assert.Equal(CopBotAi.Mode.DESTROYED, cop.copMode);
-		Assert.True(cop.GetComponent<CopCollide>().WreckAudio.isPlaying && !Shown("CopArrow") && TrafficGenerator.instance.currentPursuitCop == null);
+		Assert.True(cop.GetComponent<CopCollide>().WreckAudio.isPlaying && fx.crashEffect.isPlaying && !Shown("CopArrow") && TrafficGenerator.instance.currentPursuitCop == null);
 		Play("wait 1.1");
 		Assert.Equal(9.3f, CamSmoothFollow.instance.distance, 2);
 		Assert.Empty(Host.Errors);
@@ -518,6 +518,12 @@ public class RaceJobsTests
 		Finish();
 		Play("wait 6");
 		Assert.Equal((3, 350), (DataModel.PlayerInfo.Level, DataModel.PlayerInfo.Exp));
+		// At the last level of the table more experience gains no level and pays no reward.
+		int premium = DataModel.PlayerInfo.PremiumGold;
+		DataModel.PlayerInfo.Level = 10;
+		DataModel.PlayerInfo.AddExp(4000 - DataModel.PlayerInfo.Exp);
+		DataModel.PlayerInfo.AddExp(100);
+		Assert.Equal((10, premium), (DataModel.PlayerInfo.Level, (int)DataModel.PlayerInfo.PremiumGold));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -539,7 +545,7 @@ public class RaceJobsTests
 		var ambience = Get<AudioSource>("Ambience");
 		Assert.Equal(0.9f, ambience.volume, 3);
 		MasterAudio.GrabBusByName("DriveSounds").volume = 0.5f;
-		Play("frame");
+		Play("frame 2");
 		MasterAudio.GrabBusByName("DriveSounds").volume = 1;
 		Assert.Equal(0.45f, ambience.volume, 3);
 		Assert.False(Shown("UseBrakes"));
@@ -671,12 +677,17 @@ public class RaceJobsTests
 		Play("wait 0.2");
 		Assert.True(later == null);
 
+		// A prompt over a window takes the UI events from it until the prompt is gone.
+		var under = ME.Windows.Show(ME.Windows.WindowType.OkWindow);
 		var answers = new List<string>();
 		var prompt = ME.Windows.ShowPrompt(ME.Windows.WindowType.ExitWindow, w => answers.Add("yes " + w.GetWindowType()), w => answers.Add("no"));
+		Assert.False(under.uiCamera.enabled);
 		prompt.GetEvent(EventHandlerType.BUTTON_YES).Raise();
 		prompt.GetEvent(EventHandlerType.BUTTON_NO).Raise();
 		Assert.Equal(new[] { "yes ExitWindow", "no" }, answers);
 		Play("click ExitWindow/No", "wait 0.4");
+		Assert.True(under.uiCamera.enabled);
+		Play("tap OkWindow/Ok", "wait 0.4");
 		Assert.Empty(Open());
 
 		ME.Windows.Show(ME.Windows.WindowType.OkWindow, new MessageBox.WindowsTexts { Caption = "Hello", Text = "World", CloseButtonText = "Fine" });

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ObreDor.Social;
@@ -151,6 +152,9 @@ public class ShopJobsTests
 		Play("click LogOut", "wait 0.5");
 		Assert.True(options.logInButton.activeSelf);
 		Assert.Same(options.defaultAvatar, options.avatar.mainTexture);
+		// A later log-in shows the network's name, whatever name the player had.
+		Play("type Options/Name/Input Bob", "click LogIn", "wait 0.5");
+		Assert.Equal("Stand-in User", Text("SocialName/label"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -182,7 +186,7 @@ public class ShopJobsTests
 	[Fact]
 	public void ConfigIsFetchedAtMostEvery12HoursAndGivesGroupsAndPromocodes()
 	{
-		void Fetched(int hoursAgo) => CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("parse_config_last_update", DateTime.Now.AddHours(-hoursAgo).ToString());
+		void Fetched(int hoursAgo) => CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("parse_config_last_update", DateTime.Now.AddHours(-hoursAgo).ToString(CultureInfo.InvariantCulture));
 		var folder = Boot();
 		ParseConfig.ServerValues["cheaters_group"] = new List<object> { "groupA" };
 		ParseConfig.ServerValues["promocodes"] = new List<object> { "CODE1" };
@@ -199,6 +203,18 @@ public class ShopJobsTests
 		Fetched(13);
 		Boot(folder);
 		Assert.Equal(new[] { "groupB" }, LaikaConfig.GetVKGroups());
+		// A time stored under one locale is read under another.
+		Fetched(13);
+		InCulture("ko-KR", () => Boot(folder));
+		InCulture("en-US", () => Boot(folder));
+		Assert.Empty(Host.Errors);
+	}
+
+	static void InCulture(string name, Action run)
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(name);
+		try { run(); } finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	static string Url(string text) => WWW.EscapeURL(text).Replace("+", "%20");
@@ -258,6 +274,10 @@ public class ShopJobsTests
 		me.position = new Vector3(1.5f, 0, 7.25f);
 		Play("wait 0.3");
 		Assert.Equal(me.position, other.transform.position);
+		// A locale with a decimal comma sends and reads the same wire format.
+		me.position = new Vector3(2.5f, 0, 9.75f);
+		InCulture("de-DE", () => Play("wait 0.3"));
+		Assert.Equal(me.position, other.transform.position);
 		Play("crash", "key Escape");
 		Assert.Equal(W.FinishGame, Top);
 		Assert.Empty(Host.Errors);
@@ -288,6 +308,8 @@ public class ShopJobsTests
 		point.InputGas("0.5,2");
 		point.InputGas("1");
 		Assert.Equal((0.5f, 2), (control.motorInput, control.gearInput));
+		InCulture("de-DE", () => point.sendInputGas(0.25f, 3));
+		Assert.Equal((0.25f, 3), (control.motorInput, control.gearInput));
 
 		var car = LocalPlayer.instance;
 		BoltNetwork.StartSession(true);
@@ -307,6 +329,11 @@ public class ShopJobsTests
 		Assert.Equal(new[] { "Red", "Blue", "Gold" }, Items);
 		Assert.Equal("ColorRed", Selected.id);
 		Assert.Equal("Installed", Text("InstallButton/Label"));
+		// A paint of the body's colour still brings its other properties.
+		var bodyMaterial = GarageCarController.Instance.CarResources.bodyMaterial;
+		bodyMaterial.SetFloat("_SpecPower", 5);
+		Play("click ScrollItem(Clone)#1", "wait 1");
+		Assert.Equal(2f, bodyMaterial.GetFloat("_SpecPower"));
 		Play("click ScrollItem(Clone)#2", "wait 1");
 		Assert.Equal("ColorBlue", Selected.id);
 		Assert.Equal("Blue", BuyButton.Instance.scrollView.CenterScrollItemView().text.text);
@@ -314,8 +341,10 @@ public class ShopJobsTests
 		Assert.Equal(Color.blue, Body);
 		Play("click Disks", "wait 1", "click Next", "wait 1");
 		Assert.Equal("DiskSportModel(Clone)", GarageCarController.Instance.CarResources.frontDisks[0].GetChild(0).name);
-		Play("click Cars", "wait 1", "click Next", "wait 1");
+		// A car chosen while a paint is still tweened in shows its own paint.
+		Play("click Paint", "wait 1", "click ScrollItem(Clone)#3", "click Cars", "wait 0.1", "click Next", "wait 1");
 		Assert.Equal("CarBolt", Selected.id);
+		Assert.Equal(Color.blue, Body);
 		Assert.Equal(("BOLT", "T2", "374"), (Text("Top/carLabel"), Text("Top/tierLabel"), Text("Top/carParamsLabel")));
 		Assert.Equal("2", Text("Lock/Level"));
 		Play("click Upgrades", "wait 1");
@@ -339,7 +368,11 @@ public class ShopJobsTests
 	{
 		Boot();
 		Garage("Paint");
+		// The car's bonus counts a part installed after it was read.
+		float bonus = Car.CarBonus;
+		GarageItemsObserver.GetItem("ColorBlue").bonus = 1.2f;
 		Play("click Next", "wait 1", "click BuyGold", "wait 1");
+		Assert.Equal(bonus + 0.2f, Car.CarBonus, 3);
 		Assert.Equal(200, (int)Player.Gold);
 		Assert.Equal("ColorBlue", Car.GetIdInSlot(BuyableItemType.Color));
 		Assert.Equal("Installed", Text("InstallButton/Label"));
