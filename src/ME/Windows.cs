@@ -18,9 +18,9 @@ namespace ME {
 		private static readonly List<Window> windows = new List<Window>();
 
 		/// <summary>
-		/// Camera depth of the topmost window. Each new window adds depthStep and each destroyed
-		/// window subtracts it, so after windows at 20.5 and 21.0 and one close, the next gets 21.0
-		/// again.
+		/// Camera depth of the topmost window. Each new window without a static depth adds depthStep
+		/// and each such destroyed window subtracts it, so after windows at 20.5 and 21.0 and one
+		/// close, the next gets 21.0 again.
 		/// </summary>
 		private float currentDepth = 20f;
 		private float depthStep = 0.5f;
