@@ -20,6 +20,7 @@ public class RaceManager
 	};
 
 	private readonly BestStats bestStats = new BestStats();
+	private UserActionsManager actions;
 
 	public event Action<RaceManager, Race> RaceChanged;
 
@@ -51,7 +52,7 @@ public class RaceManager
 		PauseManager.setPause(false, false);
 		CurrentRace = new Race(DataModel.Inventory.CurrentCar);
 		// Achievements and mission goals follow what the race reports.
-		var actions = UnityEngine.Object.FindObjectOfType<UserActionsManager>();
+		actions = UnityEngine.Object.FindObjectOfType<UserActionsManager>();
 		if (actions != null)
 		{
 			CurrentRace.PointsChangedEvent += (race, points) => actions.RegisterEvent(UserActionCategory.Points, points);
@@ -65,7 +66,7 @@ public class RaceManager
 
 	void RegisterCombo(int combo)
 	{
-		UnityEngine.Object.FindObjectOfType<UserActionsManager>().RegisterEvent(UserActionCategory.Combo, combo);
+		actions.RegisterEvent(UserActionCategory.Combo, combo);
 	}
 
 	/// <summary>
