@@ -38,6 +38,14 @@ public class ShopJobsTests
 	static Color Body => GarageCarController.Instance.CarResources.bodyMaterial.GetColor("_Color");
 	static void Garage(string category) => Play("click Garage", "wait 2", "click " + category, "wait 1");
 
+	// The network window: its loading window stays on top until the users query, run on a worker thread, has come back.
+	static void NetworkWindow()
+	{
+		Play("click Multiplayer", "frame 2");
+		for (var watch = System.Diagnostics.Stopwatch.StartNew(); Open(W.WaitWindow) && watch.ElapsedMilliseconds < 10000;) Play("frame");
+		Play("wait 0.5");
+	}
+
 	[Fact]
 	public void J11_NewItemsAreDownloadedOnceIntoTheGarage()
 	{
@@ -139,7 +147,7 @@ public class ShopJobsTests
 		Assert.NotSame(options.defaultAvatar, options.avatar.mainTexture);
 		Assert.Equal("Stand-in User", ParseUser.CurrentUser["fullName"]);
 
-		Play("click Multiplayer", "wait 0.5");
+		NetworkWindow();
 		var rows = UnityEngine.Object.FindObjectsOfType<FBUser>().Select(u => u.numberLabel.text).OrderBy(int.Parse).ToArray();
 		Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => i.ToString()), rows);
 		Play("click " + Row("FriendRow", "Alice"), "wait 0.5");
@@ -263,7 +271,8 @@ public class ShopJobsTests
 	public void J15_QuickGameStartsTheNetworkRaceAndMirrorsTheOtherCar()
 	{
 		Boot();
-		Play("click Multiplayer", "wait 0.5", "click Quick", "wait 2");
+		NetworkWindow();
+		Play("click Quick", "wait 2");
 		Assert.Equal(GameScenes.Network, Application.loadedLevelName);
 		Assert.Equal("quick0", RealTime.LastRoom);
 		Assert.Null(Top);
@@ -287,7 +296,8 @@ public class ShopJobsTests
 	public void NetworkDataIsInterpolatedMalformedDataDroppedAndBoltDrivesTheCar()
 	{
 		Boot();
-		Play("click Multiplayer", "wait 0.5", "click Quick", "wait 2");
+		NetworkWindow();
+		Play("click Quick", "wait 2");
 		var point = NetworkPoint.Instance;
 		point.StopAllCoroutines();
 		var other = Find("NetworkCar");
