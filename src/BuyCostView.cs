@@ -32,13 +32,13 @@ public class BuyCostView : MonoBehaviour
 	{
 		DisableAll ();
 		CarBuyableItem car = DataModel.Inventory.CurrentCar;
-		bool inventory = DataModel.Inventory.IsInInventory (item);
+		bool inInventory = DataModel.Inventory.IsInInventory (item);
 		// Owned items are never level locked.
-		bool lvlLocked = !inventory && !item.MinLevelOk;
+		bool lvlLocked = !inInventory && !item.MinLevelOk;
 		bool canUpgrade = item.IsUpgradeAvailable ();
 
 		if (item.id == "CarPolice") {
-			policeLines.SetActive (!inventory);
+			policeLines.SetActive (!inInventory);
 		} else {
 			policeLines.SetActive (false);
 		}
@@ -68,13 +68,13 @@ public class BuyCostView : MonoBehaviour
 		}
 
 		bool installed = car.IsInstalled (item);
-		if (inventory && preparing && !installed) {
+		if (inInventory && preparing && !installed) {
 			HandleInstall(installed);
 			SetHeight();
 			return;
 		}
 
-		if (!inventory || canUpgrade)
+		if (!inInventory || canUpgrade)
 		{
 			HandleBuy (item);
 			SetHeight();
@@ -146,17 +146,16 @@ public class BuyCostView : MonoBehaviour
 	public void UpdateDeliverTime (int delay)
 	{
 		// Formats seconds as hh:mm:ss, e.g. 3725 gives 01:02:05.
-		string text = string.Format ("{0:00}:{1:00}:{2:00}", delay / (60 * 60), delay / 60 % 60, delay % 60);
-		deliveryTimeLabel.text =  text;
+		deliveryTimeLabel.text = string.Format ("{0:00}:{1:00}:{2:00}", delay / (60 * 60), delay / 60 % 60, delay % 60);
 	}
 
 	void SetHeight ()
 	{
-		var pos = premiumGoldButton.transform.localPosition.x;
+		var x = premiumGoldButton.transform.localPosition.x;
 		// The premium button drops to -510 when it or the delivery buy button is active, else sits
 		// at -410.
 		int y = premiumGoldButton.activeInHierarchy || deliveryBuy.activeInHierarchy ? -510 : -410;
-		premiumGoldButton.transform.localPosition = new Vector3 (pos, y);
+		premiumGoldButton.transform.localPosition = new Vector3 (x, y);
 	}
 
 	void DisableAll ()
