@@ -35,7 +35,7 @@ using UnityEngine;
 	    }
 
 
-		void HandleRaceChanged (RaceManager arg1, Race arg2)
+		void HandleRaceChanged (RaceManager raceManager, Race race)
 		{
 			nearMissComboLevel = 0; 
 		}
@@ -62,11 +62,11 @@ using UnityEngine;
 		{
 			if (nearMissComboLevel > 0)
 			{
-				var tl = this.nearMissComboLevel;
-				OnNMComboBreak.CallCallback(tl);
+				var brokenLevel = this.nearMissComboLevel;
+				OnNMComboBreak.CallCallback(brokenLevel);
 				this.nearMissComboLevel = 0;
 				
-				return tl;
+				return brokenLevel;
 			}
 			else
 			{
@@ -74,13 +74,13 @@ using UnityEngine;
 			}
 		}
 		
-		private void RegisterNearMissCombos(int val)
+		private void RegisterNearMissCombos(int level)
 		{
-			OnNMComboAppear.CallCallback(val);
+			OnNMComboAppear.CallCallback(level);
 			
-			DataModel.RaceManager.CurrentRace.RegisterNearMiss(val);
+			DataModel.RaceManager.CurrentRace.RegisterNearMiss(level);
 				
-			GameAnalyticsEvents.ReportCombo(val);
+			GameAnalyticsEvents.ReportCombo(level);
 		}
 		
 		

@@ -7,7 +7,7 @@ public class ComboVisual : MonoBehaviour {
 	public float speed = 5f;
 	private float _speed = 5f; 
 	
-	private float val = 0f;
+	private float fill = 0f;
 	private bool combo = false;
 	
 	public static ComboVisual instance;
@@ -39,7 +39,7 @@ public class ComboVisual : MonoBehaviour {
 	{
 		combo = true;
 		
-		val = 1f;
+		fill = 1f;
 		
 		// power/10 is integer division, so speed changes only in steps of ten: powers 1 to 9 keep
 		// the base speed, and 10 to 19 double it.
@@ -52,7 +52,7 @@ public class ComboVisual : MonoBehaviour {
 	
 	public void BreakCombo(int power)
 	{
-		val = 0f; 
+		fill = 0f; 
 		combo = false; 
 		slider.alpha = 0;
 		label.alpha = 0;
@@ -64,10 +64,10 @@ public class ComboVisual : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		
-		if (val > 0f)
+		if (fill > 0f)
 		{
-			val -= _speed * Time.deltaTime;
-				slider.value = val;
+			fill -= _speed * Time.deltaTime;
+				slider.value = fill;
 		}
 		else if (combo) {
             ComboManager.getInstance().BreakNearMissCombo();
@@ -75,14 +75,14 @@ public class ComboVisual : MonoBehaviour {
 		}
 	}
 
-    public void OnCombo(int val)
+    public void OnCombo(int power)
     {
-        SetCombo(val);
+        SetCombo(power);
     }
 
-    public void OnBreak(int val)
+    public void OnBreak(int power)
     {
-        BreakCombo(val);
+        BreakCombo(power);
     }
 
 	/// <summary>
