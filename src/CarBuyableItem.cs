@@ -31,8 +31,8 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
     /// Both arrays are indexed by item.SlotIndex and hold the installed item and the pending (still
     /// installing) item for each slot.
     /// </summary>
-    [SerializeField]private BoughtItem[] slots = new BoughtItem[11];
-    [SerializeField]private BoughtItem[] preparedSlots = new BoughtItem[11];
+    [SerializeField]private BoughtItem[] slots = new BoughtItem[Constants.Default.SLOTS_COUNT];
+    [SerializeField]private BoughtItem[] preparedSlots = new BoughtItem[Constants.Default.SLOTS_COUNT];
     
     public List<BoughtItem> boughtItemIds;
     public ObscuredInt rank = 1;      
@@ -40,7 +40,7 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
     /// <summary>
     /// Indexed by UpgradeIndex. A value of 0 means the stock level.
     /// </summary>
-    public int[] upgradeLevel = new int[6];
+    public int[] upgradeLevel = new int[Constants.Default.UPGRADE_SLOTS_COUNT];
    
     /// <summary>
     /// A value of -1 means not computed yet. The getters recompute any value below zero on first
@@ -445,8 +445,7 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
 
     public int DelaySecondsForItem(BuyableItem item)
     {
-        var itemId = item.id;
-        var boughtItem = GetBoughtItem(itemId);
+        var boughtItem = GetBoughtItem(item.id);
 
         if (boughtItem == null)
         {
@@ -461,8 +460,7 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
     /// </summary>
     public void ApplyToSlot(BuyableItem item, bool force = false)
     {
-        var itemId = item.id;
-        var boughtItem = GetBoughtItem(itemId);
+        var boughtItem = GetBoughtItem(item.id);
         if (boughtItem == null)
         {
             return;
@@ -494,11 +492,11 @@ public class CarBuyableItem : PartBuyableItem, ICloneable
 
     public BoughtItem GetBoughtItem(string itemId)
     {
-        foreach (var boughSlot in boughtItemIds)
+        foreach (var boughtItem in boughtItemIds)
         {
-            if (boughSlot.id == itemId)
+            if (boughtItem.id == itemId)
             {
-                return boughSlot;
+                return boughtItem;
             }
         }
         return null;
