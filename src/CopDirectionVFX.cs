@@ -102,13 +102,13 @@ public class CopDirectionVFX : MonoBehaviour {
         // Any setting other than FAR gets the NEAR framing.
         switch (Constants.Default.GameCameraSettings) {
             case Constants.CameraType.FAR:
-                distance = 14.3f;
+                distance = Constants.Default.cameraFarDistance;
                 height = 14.3f;
                 break;
             default:
             case Constants.CameraType.NEAR:
-                distance = 9.3f;
-                height = 5.8f;
+                distance = Constants.Default.cameraNearDistance;
+                height = Constants.Default.cameraNearHeight;
                 break;
         }
 
