@@ -20,14 +20,14 @@ public class AssetsLoader
 
 	public static void Load<T> (string id, string fileName, Action<T> callback) where T : Component
 	{
-		string 	filename = GetFileName (fileName, GetItemDirectory (id));
-		LoadComponent (id, filename, callback, fileName);
+		string 	resourcePath = GetFileName (fileName, GetItemDirectory (id));
+		LoadComponent (id, resourcePath, callback, fileName);
 	}
 
 	public static void LoadObj<T> (string id, string fileName, Action<T> callback) where T : UnityEngine.Object
 	{
-		string 	filename = GetFileName (fileName, GetItemDirectory (id));
-		LoadObject (id, filename, callback, fileName);
+		string 	resourcePath = GetFileName (fileName, GetItemDirectory (id));
+		LoadObject (id, resourcePath, callback, fileName);
 	}
 
 	/// <summary>
@@ -56,9 +56,7 @@ public class AssetsLoader
 
 	public static T LoadFromResource<T> (string fileName) where T : UnityEngine.Object
 	{
-		T 	resource = Resources.Load<T> (fileName);
-
-		return resource;
+		return Resources.Load<T> (fileName);
 	}
 
 	/// <summary>

@@ -12,11 +12,11 @@ public class ChangePlayerName : MonoBehaviour {
 			return;
 
 		bool changeConfirmed = PlayerPrefs.GetInt (CHANGE_NAME, 0) == 1;
-		bool tempName = !DataModel.PlayerInfo.PlayerName.Equals ("Player");
+		bool nameChanged = !DataModel.PlayerInfo.PlayerName.Equals ("Player");
 
 		// Prompts only while the name is still "Player", the change was never confirmed, and more
 		// than two races have run.
-		if (!tempName && !changeConfirmed && racesCount > 2) {
+		if (!nameChanged && !changeConfirmed && racesCount > 2) {
 			ME.Windows.Show (ME.Windows.WindowType.PlayerNameWindow);
 		}
 	}
