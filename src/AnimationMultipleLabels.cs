@@ -26,8 +26,7 @@ public class AnimationMultipleLabels : IAnimation
         // Only repeat calls credit gold, and only the difference. Example: 100 then 150 adds 50.
         if (raceGold > 0)
         {
-            PlayerInfo playerInfo = DataModel.PlayerInfo;
-            playerInfo.Gold += ((int)gold-raceGold);
+            DataModel.PlayerInfo.Gold += ((int)gold-raceGold);
         }
         racePoints = points;
         raceGold = (int)gold;
@@ -42,7 +41,7 @@ public class AnimationMultipleLabels : IAnimation
         if (!Race.pickRaceMode.starMission && RaceMode.Stars > 0)
         {
             RaceNumber number = DataModel.RaceNumbers.Get(DataModel.RaceManager.CurrentRace);
-            moneyCounter.label.text = moneyCounter.label.text + " + " + number.money;
+            moneyCounter.label.text += " + " + number.money;
             AnimationFinished.CallCallback(this);
         }
     }

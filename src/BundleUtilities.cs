@@ -13,8 +13,7 @@ public class BundleUtilities
 	
 	public static string BundleIdentifier {
 		get{
-			AndroidJavaObject currentActivity = CurrentActivity;
-			return currentActivity.Call< string >("getPackageName"); 
+			return CurrentActivity.Call< string >("getPackageName"); 
 		}
 	}
 

@@ -10,7 +10,6 @@ public class CrashTexture : MonoBehaviour {
         {
             return;
         }
-	    UITexture texture = GetComponent<UITexture>();
-        GamePlayManager.instance.glassTexture = texture;
+        GamePlayManager.instance.glassTexture = GetComponent<UITexture>();
 	}
 }

@@ -44,8 +44,7 @@ public class EldenexGameParams : MonoBehaviour
         info.distance = float.Parse(distance.text);
         info.time = int.Parse(time.text);
         EldenexParametersInfo.info = info;
-        int test = Random.Range(2, 6);
-        Loading.sceneName = RaceManager.MapForResult(test);
+        Loading.sceneName = RaceManager.MapForResult(Random.Range(2, 6));
         StartRaceButton.StartRace();
     }
     public void Reset()
