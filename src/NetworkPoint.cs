@@ -78,9 +78,9 @@ public class NetworkPoint : MonoBehaviour
     public void InputSteer(string param)
     {
         // Both ends write and parse numbers in the invariant culture, whatever the device's locale.
-        float num = float.Parse(param, CultureInfo.InvariantCulture);
-        networkCarControl.steerInput = num;
-        Debug.Log("steer: " + param + " val: " + num + " ava.steerInput: " + networkCarControl.steerInput);
+        float steer = float.Parse(param, CultureInfo.InvariantCulture);
+        networkCarControl.steerInput = steer;
+        Debug.Log("steer: " + param + " val: " + steer + " ava.steerInput: " + networkCarControl.steerInput);
     }
 
     public void sendInputGas(float gas, int gear)
@@ -92,14 +92,14 @@ public class NetworkPoint : MonoBehaviour
     public void InputGas(string param)
     {
         // Expected "gas,gear"; any other count of values leaves the inputs unchanged.
-        string[] array = param.Split(new char[]
+        string[] values = param.Split(new char[]
         {
             ','
         });
-        if (array.Length == 2)
+        if (values.Length == 2)
         {
-            networkCarControl.motorInput = float.Parse(array[0], CultureInfo.InvariantCulture);
-            networkCarControl.gearInput = int.Parse(array[1]);
+            networkCarControl.motorInput = float.Parse(values[0], CultureInfo.InvariantCulture);
+            networkCarControl.gearInput = int.Parse(values[1]);
         }
     }
 
@@ -120,12 +120,9 @@ public class NetworkPoint : MonoBehaviour
         // velocity, angular velocity, each value with five decimals. receiveOtherData depends on
         // this exact layout.
         string text = pos.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + pos.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + pos.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
-        string text2 = text;
-        text = text2 + dir.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
-        text2 = text;
-        text = text2 + vel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
-        text2 = text;
-        text = text2 + angvel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.z.ToString("0.00000", CultureInfo.InvariantCulture);
+        text += dir.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + dir.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
+        text += vel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + vel.z.ToString("0.00000", CultureInfo.InvariantCulture) + ";";
+        text += angvel.x.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.y.ToString("0.00000", CultureInfo.InvariantCulture) + "," + angvel.z.ToString("0.00000", CultureInfo.InvariantCulture);
         DataModel.Multiplayer.SendCommandToOtherone("receiveOtherData", text, false);
     }
 
@@ -135,43 +132,39 @@ public class NetworkPoint : MonoBehaviour
         // current pose to the received one over the next 0.1 s, the expected gap before the next
         // packet.
         timer = frequency;
-        string[] array = param.Split(new char[]
+        string[] groups = param.Split(new char[]
         {
             ';'
         });
         // A message with other than four ';'-separated groups is dropped whole; within it each
         // group of other than three values is skipped on its own.
-        if (array.Length == 4)
+        if (groups.Length == 4)
         {
-            string text = array[0];
-            string text2 = array[1];
-            string text3 = array[2];
-            string text4 = array[3];
-            string[] array2 = text.Split(new char[]
+            string[] positionValues = groups[0].Split(new char[]
             {
                 ','
             });
-            if (array2.Length == 3)
+            if (positionValues.Length == 3)
             {
                 Vector3 pos;
-                pos.x = float.Parse(array2[0], CultureInfo.InvariantCulture);
-                pos.y = float.Parse(array2[1], CultureInfo.InvariantCulture);
-                pos.z = float.Parse(array2[2], CultureInfo.InvariantCulture);
+                pos.x = float.Parse(positionValues[0], CultureInfo.InvariantCulture);
+                pos.y = float.Parse(positionValues[1], CultureInfo.InvariantCulture);
+                pos.z = float.Parse(positionValues[2], CultureInfo.InvariantCulture);
                 newPosition = pos;
                 // The start point is where the car is drawn now, not the last target, so a late
                 // packet continues smoothly from wherever the previous lerp stopped.
                 oldPosition = networkCarControl.transform.position;
             }
-            string[] array3 = text2.Split(new char[]
+            string[] eulerValues = groups[1].Split(new char[]
             {
                 ','
             });
-            if (array3.Length == 3)
+            if (eulerValues.Length == 3)
             {
                 Vector3 euler;
-                euler.x = float.Parse(array3[0], CultureInfo.InvariantCulture);
-                euler.y = float.Parse(array3[1], CultureInfo.InvariantCulture);
-                euler.z = float.Parse(array3[2], CultureInfo.InvariantCulture);
+                euler.x = float.Parse(eulerValues[0], CultureInfo.InvariantCulture);
+                euler.y = float.Parse(eulerValues[1], CultureInfo.InvariantCulture);
+                euler.z = float.Parse(eulerValues[2], CultureInfo.InvariantCulture);
                 // Euler angles are turned into a quaternion by briefly assigning them to the
                 // transform, then the shown rotation is restored so the slerp starts from it.
                 Quaternion rotation = networkCarControl.transform.rotation;
@@ -180,30 +173,30 @@ public class NetworkPoint : MonoBehaviour
                 networkCarControl.transform.rotation = rotation;
                 oldRotation = rotation;
             }
-            string[] array4 = text3.Split(new char[]
+            string[] velocityValues = groups[2].Split(new char[]
             {
                 ','
             });
-            if (array4.Length == 3)
+            if (velocityValues.Length == 3)
             {
                 Vector3 velocity;
-                velocity.x = float.Parse(array4[0], CultureInfo.InvariantCulture);
-                velocity.y = float.Parse(array4[1], CultureInfo.InvariantCulture);
-                velocity.z = float.Parse(array4[2], CultureInfo.InvariantCulture);
+                velocity.x = float.Parse(velocityValues[0], CultureInfo.InvariantCulture);
+                velocity.y = float.Parse(velocityValues[1], CultureInfo.InvariantCulture);
+                velocity.z = float.Parse(velocityValues[2], CultureInfo.InvariantCulture);
                 // Velocities are applied straight away rather than smoothed, so physics keeps
                 // moving the car between packets.
                 networkCarControl.GetComponent<Rigidbody>().velocity = velocity;
             }
-            string[] array5 = text4.Split(new char[]
+            string[] angularVelocityValues = groups[3].Split(new char[]
             {
                 ','
             });
-            if (array5.Length == 3)
+            if (angularVelocityValues.Length == 3)
             {
                 Vector3 angularVelocity;
-                angularVelocity.x = float.Parse(array5[0], CultureInfo.InvariantCulture);
-                angularVelocity.y = float.Parse(array5[1], CultureInfo.InvariantCulture);
-                angularVelocity.z = float.Parse(array5[2], CultureInfo.InvariantCulture);
+                angularVelocity.x = float.Parse(angularVelocityValues[0], CultureInfo.InvariantCulture);
+                angularVelocity.y = float.Parse(angularVelocityValues[1], CultureInfo.InvariantCulture);
+                angularVelocity.z = float.Parse(angularVelocityValues[2], CultureInfo.InvariantCulture);
                 networkCarControl.GetComponent<Rigidbody>().angularVelocity = angularVelocity;
             }
         }
@@ -245,12 +238,12 @@ public class NetworkPoint : MonoBehaviour
     {
         // Both peers compare the same two ids with the operands swapped, so they reach opposite
         // roles. With equal ids the role stays UNKNOWN and is handled like HOST.
-        int num = string.Compare(DataModel.Multiplayer.Me.ParticipantId, DataModel.Multiplayer.Other.ParticipantId);
-        if (num > 0)
+        int order = string.Compare(DataModel.Multiplayer.Me.ParticipantId, DataModel.Multiplayer.Other.ParticipantId);
+        if (order > 0)
         {
             role = NetworkRole.HOST;
         }
-        else if (num < 0)
+        else if (order < 0)
         {
             role = NetworkRole.CLIENT;
         }
