@@ -21,7 +21,7 @@ public class FBUsersViewDelegate : ScrollViewDelegate
     /// </summary>
     void FindUsers(System.Action callback)
     {
-        var objs =   ParseUser.Query.FindAsync().ContinueWith(t => {
+        ParseUser.Query.FindAsync().ContinueWith(t => {
             if (!t.IsFaulted && !t.IsCanceled) parseUsers = t.Result.ToList();
             
             Loom.QueueOnMainThread(callback);  

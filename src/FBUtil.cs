@@ -68,10 +68,9 @@ public class FBUtil
 
     public static void ShareFBCar(string imageURL)
     {
-        string photoURL = imageURL;
         FB.Feed(
             linkDescription: Localization.Get("LinkCaptionKey"),
-            picture: photoURL,
+            picture: imageURL,
             linkName: Localization.Get("LinkNameKey"),
             link: "https://share.example/game"
         );

@@ -122,8 +122,7 @@ public class GameFinishScrollDelegate : ScrollViewDelegate
 				raceObj.money.ToString()
 				));
             
-            PlayerInfo DMPI = DataModel.PlayerInfo;
-            DMPI.Gold += raceObj.money;
+            DataModel.PlayerInfo.Gold += raceObj.money;
 
             DataModel.PlayerInfo.SetExpSilent(DataModel.PlayerInfo.Exp + raceObj.exp);			
         }

@@ -55,8 +55,7 @@ public class GarageCarController : MonoBehaviour
 			return;
 		}
 		DestroyCurrentCar ();
-		var car = MonoBehaviourExt.Instantiate (prefab);
-		currentCar = car;
+		currentCar = MonoBehaviourExt.Instantiate (prefab);
 		currentCar.SetParent(carsRoot, MonoBehaviourExt.ParentType.NoRotation);
 
 		// Resources are instantiated and parented under the new car.

@@ -32,8 +32,7 @@ public class GarageItemsObserver : MonoBehaviour
 		var manager = GarageManager.Instance;
 		var items = manager.buyableItems;
 
-		foreach (string item1 in items) {
-			string item = item1;
+		foreach (string item in items) {
 			// Items arrive through callbacks; null views are skipped, and a repeated id would
 			// throw on Add.
 			manager.GetItem (item, itemView => {

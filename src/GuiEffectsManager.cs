@@ -104,8 +104,7 @@ public class guiEffectsManager : MonoBehaviour
             CoinsLabel.label.alpha = 1; 
 		    CoinsLabel.anim.Stop();
 		    CoinsLabel.anim.Play(); 
-                var tVal = "+" + val;
-            CoinsLabel.label.text = tVal;
+            CoinsLabel.label.text = "+" + val;
             
             return;
             }

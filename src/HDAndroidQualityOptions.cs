@@ -14,13 +14,7 @@ public class HDAndroidQualityOptions : MonoBehaviour
     {
         Constants.Default.HDAndroid = val;
 
-        int val2 = 1;
-        if (!val)
-        {
-            val2 = 0;
-        }
-
-        PlayerPrefs.SetInt("HDAndroid", val2);
+        PlayerPrefs.SetInt("HDAndroid", val ? 1 : 0);
 
         if (val)
         {

@@ -198,9 +198,7 @@ public class HTTPClient
 
 	static void GetTokenHelper(string uid, Loom.WWWCallback callback)
 	{
-		Dictionary<string,string> dict = null;
-		
-		dict = new Dictionary<string, string> { {"uid", uid} };
+		Dictionary<string,string> dict = new Dictionary<string, string> { {"uid", uid} };
 		
 		Loom.Download(Server+"/api/token", dict, callback);
 	}

@@ -105,8 +105,7 @@ public bool IsInInventory(BuyableItem item)
 
 public void SaveCarProperties()
 {
-    var car = GarageCarController.Instance.currentCar.CarBuyableItem;
-    CurrentCar = car;
+    CurrentCar = GarageCarController.Instance.currentCar.CarBuyableItem;
 
     MarkAsChanged();
 }

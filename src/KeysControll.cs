@@ -19,10 +19,9 @@ public class KeysControll : MonoBehaviour
 		{
 			enabled = false;
 		}
-		float strength = PlayerPrefs.GetFloat("control_sensitivity", 0.5f);
+		float sensitivity = PlayerPrefs.GetFloat("control_sensitivity", 0.5f);
 		// Maps the stored 0..1 sensitivity (default 0.5) onto a steering target between 1 and 3.8.
-		strength = GameSystem.mapRange(0f, 1f, 1f, 3.8f, strength);
-		this.strength = strength;
+		strength = GameSystem.mapRange(0f, 1f, 1f, 3.8f, sensitivity);
 		instance = this;
 	}
 
