@@ -18,15 +18,15 @@ public class GameCameraSettings : MonoBehaviour
     public void Init() {
         if (Constants.Default.GameCameraSettings == Constants.CameraType.FAR) {
             
-            follow.distance = 14.3f;
-            follow.height = 9.25f;
+            follow.distance = Constants.Default.cameraFarDistance;
+            follow.height = Constants.Default.cameraFarHeight;
             
         }
             else if (Constants.Default.GameCameraSettings == Constants.CameraType.NEAR)
         {
             
-            follow.distance = 9.3f;
-            follow.height = 5.8f;
+            follow.distance = Constants.Default.cameraNearDistance;
+            follow.height = Constants.Default.cameraNearHeight;
             
         }
         }
