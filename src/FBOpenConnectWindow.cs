@@ -17,8 +17,8 @@ public class FBOpenConnectWindow : MonoBehaviourExt
     /// </summary>
     public static void ShowWindow(ParseUser user)
     {
-      Window w = ME.Windows.Show(ME.Windows.WindowType.SocialNetworkLoginWindow);
-      w.GetComponent<FBOpenConnectWindow>().Init(user);
+      Window window = ME.Windows.Show(ME.Windows.WindowType.SocialNetworkLoginWindow);
+      window.GetComponent<FBOpenConnectWindow>().Init(user);
     }
     
     void Init(ParseUser user)

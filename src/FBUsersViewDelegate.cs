@@ -30,11 +30,11 @@ public class FBUsersViewDelegate : ScrollViewDelegate
     
     public override GameObject ObjectAtIndex(int index)
     {
-        FBUser obj = (Instantiate(this.prefab) as FBUser);
+        FBUser userView = (Instantiate(this.prefab) as FBUser);
         ParseUser user =this.parseUsers[index];
         // Ranks shown are one-based, so index 0 is shown as 1.
-        obj.Init(user, index + 1);
-        return obj.gameObject;
+        userView.Init(user, index + 1);
+        return userView.gameObject;
     }
     
     /// <summary>

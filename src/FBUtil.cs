@@ -14,11 +14,11 @@ public class FBUtil
     public static List<object> DeserializeScores(string response)
     {
         var dict = Json.Deserialize(response) as Dictionary<string, object>;
-        object scoresh;
+        object scoresData;
         List<object> scores = new List<object>();
-        if (dict.TryGetValue("data", out scoresh))
+        if (dict.TryGetValue("data", out scoresData))
         {
-            scores = (List<object>)scoresh;
+            scores = (List<object>)scoresData;
         }
         return scores;
     }
@@ -27,14 +27,14 @@ public class FBUtil
     {
         var dict = Json.Deserialize(response) as Dictionary<string, object>;
         object friends;
-        List<object> fDict = new List<object>();
+        List<object> friendsData = new List<object>();
         if (dict.TryGetValue("friends", out friends))
         {
             // Expects friends to be an object holding a "data" list; any other shape throws an
             // InvalidCastException or KeyNotFoundException.
-            fDict = (List<object>)(((Dictionary<string, object>)friends)["data"]);
+            friendsData = (List<object>)(((Dictionary<string, object>)friends)["data"]);
         }
-        return fDict;
+        return friendsData;
     }
 
     public static string DeserializePictureURLString(string response)

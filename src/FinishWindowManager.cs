@@ -38,13 +38,13 @@ public class FinishWindowManager : MonoBehaviour {
     }   
 
 	/// <summary>
-	/// num indexes stars, so it must be in range of the array; each call also spawns an effect,
+	/// index indexes stars, so it must be in range of the array; each call also spawns an effect,
 	/// plays a sound and shakes the background.
 	/// </summary>
-	public void SetStar(int num)
+	public void SetStar(int index)
 	{
-		stars [num].spriteName = "Star";
-		Instantiate(StarVfx, stars[num].transform.position, Quaternion.identity);
+		stars [index].spriteName = "Star";
+		Instantiate(StarVfx, stars[index].transform.position, Quaternion.identity);
 		soundSource.Play();
 		// Shake ignores time scale so it still plays while the game is paused.
 		iTween.ShakePosition(background.gameObject,iTween.Hash("x",0.03f,"y",0.03f,"time",0.2f,"ignoretimescale",true));
@@ -57,7 +57,7 @@ public class FinishWindowManager : MonoBehaviour {
 	private void LevelUpVFX(int level)
 	{
 		LevelUpVfx.SetActive(true);
-		UserLevel obj = LevelManager.Instance.GetLevel(level);
-		GoldForLevelupAmount.Show(0,obj.premiumReward,GoldForLevelupAmount.RewardType.LEVELUP);
+		UserLevel userLevel = LevelManager.Instance.GetLevel(level);
+		GoldForLevelupAmount.Show(0,userLevel.premiumReward,GoldForLevelupAmount.RewardType.LEVELUP);
 	}
 }

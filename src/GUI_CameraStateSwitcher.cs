@@ -76,11 +76,11 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
         
         // Aspect ratio selects the zoom-in field of view: from 1.3 to 1.45 it is kept, from 1.45
         // to 1.7 it drops by 2, else by 6, so 25 becomes 19 on 16:9 at about 1.78.
-        float test = (float)Screen.width / Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         
-        if (test > 1.3f && test < 1.45f) {
+        if (aspect > 1.3f && aspect < 1.45f) {
         }else
-        if (test >= 1.45f && test< 1.7f) {
+        if (aspect >= 1.45f && aspect< 1.7f) {
             zoomInFov -= 2;
         }else 
             zoomInFov -= 6;
@@ -149,8 +149,8 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
             return;
         state = camState.IN;
         
-        cameraOrbitGarage scr = cam.GetComponent<cameraOrbitGarage>();
-        pinchTweener = HOTween.To(scr, timeToSwitch, new TweenParms()
+        cameraOrbitGarage orbit = cam.GetComponent<cameraOrbitGarage>();
+        pinchTweener = HOTween.To(orbit, timeToSwitch, new TweenParms()
             .Prop("distance", zoomInDistance));
         zoomTweener = HOTween.To(cam.camera, timeToSwitch, new TweenParms()
             .Prop("fieldOfView", zoomInFov));
@@ -179,9 +179,9 @@ public class GUI_CameraStateSwitcher : MonoBehaviour
             return;
         state = camState.OUT;        
         
-        cameraOrbitGarage scr = cam.GetComponent<cameraOrbitGarage>();
+        cameraOrbitGarage orbit = cam.GetComponent<cameraOrbitGarage>();
         
-        pinchTweener = HOTween.To(scr, timeToSwitch, new TweenParms()
+        pinchTweener = HOTween.To(orbit, timeToSwitch, new TweenParms()
             .Prop("distance", zoomOutDistance));
 
         zoomTweener = HOTween.To(cam.camera, timeToSwitch, new TweenParms()

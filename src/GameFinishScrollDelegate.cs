@@ -115,16 +115,16 @@ public class GameFinishScrollDelegate : ScrollViewDelegate
         // Star rewards go only to non-mission races with at least one star, and experience is set
         // without the level-up notice.
         if (!starMission && RaceMode.Stars > 0) {   
-            RaceNumber raceObj = DataModel.RaceNumbers.Get(race);                        
+            RaceNumber raceNumber = DataModel.RaceNumbers.Get(race);                        
 			itemProperties.Add(new ItemProperty(	                    
 				Localization.Get("StarsKey"),
 				RaceMode.Stars.ToString(),
-				raceObj.money.ToString()
+				raceNumber.money.ToString()
 				));
             
-            DataModel.PlayerInfo.Gold += raceObj.money;
+            DataModel.PlayerInfo.Gold += raceNumber.money;
 
-            DataModel.PlayerInfo.SetExpSilent(DataModel.PlayerInfo.Exp + raceObj.exp);			
+            DataModel.PlayerInfo.SetExpSilent(DataModel.PlayerInfo.Exp + raceNumber.exp);			
         }
 		
 		if (Race.pickRaceMode.copsEnabled) {

@@ -38,10 +38,10 @@ public class GarageCarController : MonoBehaviour
 			}
 			else
 			{
-				GarageManager.Instance.GetCar ("AStar", car1 => {
-					AssetsLoader.Load<CarResources> (car1.Id, car1.CarBuyableItem.prefabName, (resources) => {
-						PreviewCar (car1, carSetting, resources);
-						GarageTopText.UpdateView (car1);
+				GarageManager.Instance.GetCar ("AStar", defaultCar => {
+					AssetsLoader.Load<CarResources> (defaultCar.Id, defaultCar.CarBuyableItem.prefabName, (resources) => {
+						PreviewCar (defaultCar, carSetting, resources);
+						GarageTopText.UpdateView (defaultCar);
 					});
 				});
 			}

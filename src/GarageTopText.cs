@@ -42,8 +42,8 @@ public class GarageTopText : MonoBehaviour
 	{
 		// Example: accel 2, trans 1, speed 200, health 90, brakes 0.5, rank 2 gives
 		// 20+10+300+30+10+4 = 374.
-		int speed = (int)(acceleration * 10) + (int)(transmission * 10) + (int)(maxSpeed * 1.5f) + (int)(health / 3) + (int)(brakes * 20) + rank * rank;
-		carParamsLabel.text = speed.ToString ();
+		int rating = (int)(acceleration * 10) + (int)(transmission * 10) + (int)(maxSpeed * 1.5f) + (int)(health / 3) + (int)(brakes * 20) + rank * rank;
+		carParamsLabel.text = rating.ToString ();
 	}
 
 	public static void RevertView ()

@@ -47,7 +47,7 @@ public class guiEffectsManager : MonoBehaviour
 		    NearMissLabel.anim.Stop();
 		    NearMissLabel.anim.Play();
 		
-		    var tString = "NEARMISS! ";
+		    var text = "NEARMISS! ";
 		    string color = "ffffff";
 
 		    // The colour deepens from pale yellow to red as the combo grows. Values below 2 stay
@@ -81,9 +81,9 @@ public class guiEffectsManager : MonoBehaviour
 		    }
 		
 		    // This is an NGUI colour tag, so combo 3 gives "NEARMISS! [fff000]x3".
-		    tString +="[" + color + "]x"+comboValue;
+		    text +="[" + color + "]x"+comboValue;
 
-		    NearMissLabel.label.text = tString;
+		    NearMissLabel.label.text = text;
             return;
                 
             }
@@ -95,7 +95,7 @@ public class guiEffectsManager : MonoBehaviour
 	/// Follows the same free-label rule as NearMiss and shows the amount with a plus sign, so 50
 	/// shows as "+50".
 	/// </summary>
-	public void ShowCash(Race race, int val)
+	public void ShowCash(Race race, int money)
 	{
         foreach (var CoinsLabel in this.CoinsLabels)
         {
@@ -104,7 +104,7 @@ public class guiEffectsManager : MonoBehaviour
             CoinsLabel.label.alpha = 1; 
 		    CoinsLabel.anim.Stop();
 		    CoinsLabel.anim.Play(); 
-            CoinsLabel.label.text = "+" + val;
+            CoinsLabel.label.text = "+" + money;
             
             return;
             }

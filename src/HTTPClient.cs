@@ -156,8 +156,8 @@ public class HTTPClient
 		var dict = PrepareDictionary(token, uid);	
 		
 		if(options!=null) {
-			foreach(var o in options)
-				dict.Add(o.Key,o.Value);
+			foreach(var option in options)
+				dict.Add(option.Key,option.Value);
 		}
 		
 		Loom.Download(url,dict, result=>{

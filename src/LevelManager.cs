@@ -67,8 +67,8 @@ public class LevelManager : MonoBehaviour
 	[ContextMenu("Add Level")]
 	void AddTestLevel()
 	{
-		var levelMoney = GetLevel(playerInfo.Level).exp;
-		playerInfo.AddExp(levelMoney - playerInfo.Exp);
+		var levelExp = GetLevel(playerInfo.Level).exp;
+		playerInfo.AddExp(levelExp - playerInfo.Exp);
 	}
 
 	/// <summary>

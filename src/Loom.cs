@@ -132,7 +132,7 @@ public static void QueueOnMainThread(Action action)
 /// Spins with one-millisecond sleeps until a slot frees, so calling this on the main thread can
 /// stall a frame. Always returns null.
 /// </summary>
-public static Thread RunAsync(Action a)
+public static Thread RunAsync(Action action)
 {
     while (numThreads >= maxThreads)
     {
@@ -141,7 +141,7 @@ public static Thread RunAsync(Action a)
     // The check above and this increment are not one atomic step, so two callers can both pass and
     // briefly exceed maxThreads.
     Interlocked.Increment(ref numThreads);
-    ThreadPool.QueueUserWorkItem(RunAction, a);
+    ThreadPool.QueueUserWorkItem(RunAction, action);
     return null;
 }
 

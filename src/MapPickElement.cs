@@ -37,8 +37,8 @@ public class MapPickElement : MonoBehaviour
             AnimationState state = meSprite.animation["pickUp"];
             state.time = state.length;
             ContainerWidget.animation.Play("pickDescDown");
-            AnimationState state2 = ContainerWidget.animation["pickDescDown"];
-            state2.time = state2.length - 0.05f;
+            AnimationState descState = ContainerWidget.animation["pickDescDown"];
+            descState.time = descState.length - 0.05f;
         }
     }
 

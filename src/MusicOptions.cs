@@ -20,9 +20,9 @@ public class MusicOptions : MonoBehaviour
         ChangeMusicVolume(-1/10f);
     }
 
-    private void ChangeMusicVolume(float val)
+    private void ChangeMusicVolume(float delta)
     {
-        musicSlider.value += val;
+        musicSlider.value += delta;
         MasterAudio.PlaylistMasterVolume = musicSlider.value;
         // The value is stored for reuse under the key "music_volume".
         PlayerPrefs.SetFloat("music_volume", musicSlider.value);
@@ -38,9 +38,9 @@ public class MusicOptions : MonoBehaviour
         ChangeSoundVolume(-1 / 10f);
     }
 
-    private void ChangeSoundVolume(float val)
+    private void ChangeSoundVolume(float delta)
     {
-        soundSlider.value += val;
+        soundSlider.value += delta;
         MasterAudio.MasterVolumeLevel = soundSlider.value;
         // This keeps NGUI's UI sounds in step with the Master Audio volume.
         NGUITools.soundVolume = soundSlider.value;

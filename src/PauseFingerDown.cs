@@ -32,8 +32,8 @@ public class PauseFingerDown : MonoBehaviour
 		}
 
 		// The toggled state returned here is passed on to Unpause.
-		var p = PauseManager.togglePause();
-		Unpause.PauseGame(p, false);
+		var paused = PauseManager.togglePause();
+		Unpause.PauseGame(paused, false);
 
 		if (Vfx!=null)
 		    Vfx.Play();

@@ -82,16 +82,16 @@ public class PickGenerator : MonoBehaviour
 	
 	MapPickElement GeneratePick(Transform prefab, PickRaceMode pickRaceMode)
 	{
-		int random = UnityEngine.Random.Range(0, pointsCloud.Length);
+		int startIndex = UnityEngine.Random.Range(0, pointsCloud.Length);
 		// Reset so the retry count in getPoint starts fresh for each pick.
 		tries = 0;
-		Transform point = getPoint(random);
+		Transform point = getPoint(startIndex);
 		Vector3 pos = point.position;
 		
-		GameObject obj = pool.Spawn(prefab).gameObject;
-		obj.transform.localScale = Vector3.one;
+		GameObject pickObject = pool.Spawn(prefab).gameObject;
+		pickObject.transform.localScale = Vector3.one;
 		
-		MapPickElement element = obj.GetComponent<MapPickElement>();
+		MapPickElement element = pickObject.GetComponent<MapPickElement>();
 		
 		element.pickRaceMode = pickRaceMode;
 		MissionDescription missionDescr = GetMissionDescription(element.pickRaceMode);
@@ -136,7 +136,7 @@ public class PickGenerator : MonoBehaviour
 	/// </summary>
 	Transform getPoint(int index)
 	{
-		if( ! passt(index) ) 
+		if( ! IsPointFree(index) ) 
 		{
 			tries++;
 			if(tries > pointsCloud.Length) 
@@ -160,9 +160,9 @@ public class PickGenerator : MonoBehaviour
 	/// True only if the point is unused and outside every used point's box of plus or minus width
 	/// by height. E.g. width 0.8: x 0.5 away overlaps if y is also within height.
 	/// </summary>
-	bool passt(int index)
+	bool IsPointFree(int index)
 	{
-		bool ok = false;
+		bool overlaps = false;
 		if(index > pointsCloud.Length-1) return false;
 		Transform point = pointsCloud[index];
 		
@@ -172,10 +172,10 @@ public class PickGenerator : MonoBehaviour
 				if(point.position.x > used[i].position.x - width)
 					if(point.position.y < used[i].position.y + height)
 						if(point.position.y > used[i].position.y - height)
-							ok = true;
+							overlaps = true;
 		}
 		
-		return (! used.Contains(point)) && (! ok);
+		return (! used.Contains(point)) && (! overlaps);
 	}
 	
 	void OnDestroy()

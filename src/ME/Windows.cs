@@ -141,19 +141,19 @@ namespace ME {
 		/// out-of-range index gives null.
 		/// </summary>
 		public static Window GetWindowWithPostEffect(int index, Window exclude = null) {
-			List<Window> _windows = new List<Window>();
+			List<Window> postEffectWindows = new List<Window>();
 			foreach (var window in Windows.windows) {
 				if (exclude != null && exclude == window) continue;
 				if (window.settings.animate == true) {
 					if (System.Linq.Enumerable.Any<WindowAnimation>(window.settings.windowAnimations, anim => {
 						return anim.IsSupported() == true && anim.IsPostEffect() == true;
 					}) == true) {
-						_windows.Add(window);
+						postEffectWindows.Add(window);
 					}
 				}
 			}
-			if (index < 0 || _windows.Count <= index) return null;
-			return _windows[index];
+			if (index < 0 || postEffectWindows.Count <= index) return null;
+			return postEffectWindows[index];
 		}
 
 		public static Window GetLastWindow() {
