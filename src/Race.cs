@@ -48,7 +48,7 @@ public class Race
 			Health = EldenexParametersInfo.info.health;
 		}
 		GameAnalyticsEvents.ReportStart(this, pickRaceMode);
-		reviveCount = 3;
+		reviveCount = Constants.Default.REVIVE_COUNT;
 		status = RaceState.Playing;
 	}
 
@@ -88,7 +88,7 @@ public class Race
 	{
 		get
 		{
-			return (int)(TimeOnSpeed * 15);
+			return (int)(TimeOnSpeed * Constants.Default.TIME_OVER_N_MULTIPLIER_MONEY);
 		}
 	}
 
@@ -104,14 +104,14 @@ public class Race
 			return;
 		}
 		timeOnSpeed += delta;
-		AddPoints(delta * 25f);
+		AddPoints(delta * Constants.Default.TIME_OVER_N_SCORE_MULTIPLIER);
 	}
 
 	public ObscuredInt DistanceMoney
 	{
 		get
 		{
-			return (int)((float)Distance * 10f);
+			return (int)((float)Distance * Constants.Default.DISTANCE_MULTIPLIER_MONEY);
 		}
 	}
 
@@ -131,7 +131,7 @@ public class Race
 		if ((float)Distance - oldPos > 0.02f)
 		{
 			oldPos = Distance;
-			AddPoints(accDelta * 15f);
+			AddPoints(accDelta * Constants.Default.DISTANCE_SCORE_MULTIPLIER);
 			accDelta = 0;
 
 			DistanceChangedEvent.CallCallback(this);
@@ -151,14 +151,13 @@ public class Race
 
 		// Only whole seconds count; the event gets how many full seconds passed in this call.
 		int newTimeInt = (int)TimeOnLane;
-		int oldTimeInt = timeOnLaneInt;
-		int tempMoney = newTimeInt - oldTimeInt;
+		int secondsGained = newTimeInt - timeOnLaneInt;
 		timeOnLaneInt = newTimeInt;
-		if (tempMoney > 0)
+		if (secondsGained > 0)
 		{
-			TimeOnLaneChangedEvent.CallCallback(this, tempMoney);
+			TimeOnLaneChangedEvent.CallCallback(this, secondsGained);
 		}
-		AddPoints(delta * 7f);
+		AddPoints(delta * Constants.Default.TIME_ON_LANE_SCORE_MULTIPLIER);
 	}
 
 	public ObscuredInt TimeOnLaneMoney
@@ -204,7 +203,7 @@ public class Race
 
 			int delta = value - coins;
 			coins = value;
-			AddPoints(delta * 5);
+			AddPoints(delta * Constants.Default.NEAR_MISS_SCORE_MULTIPLIER);
 
 			NearMissMoneyChangedEvent.CallCallback(this, delta);
 		}
@@ -219,11 +218,11 @@ public class Race
 	{
 		Points += delta;
 		int newPoints = (int)(float)Points;
-		int tempNum = newPoints - previousPoints;
-		if (tempNum > 0)
+		int pointsGained = newPoints - previousPoints;
+		if (pointsGained > 0)
 		{
 			previousPoints = newPoints;
-			PointsChangedEvent.CallCallback(this, tempNum);
+			PointsChangedEvent.CallCallback(this, pointsGained);
 		}
 	}
 
@@ -299,7 +298,7 @@ public class Race
 	{
 		get
 		{
-			return 500 * (4 - reviveCount);
+			return Constants.Default.REVIVE_COST * (4 - reviveCount);
 		}
 	}
 
