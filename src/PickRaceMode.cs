@@ -48,8 +48,8 @@ public class PickRaceMode
             {
                 return Localization.Get(missionType.ToString());
             }
-            var num = MissionManager.Instance.FindIndex(this) + 1;
-            return string.Format(Localization.Get("MissKeyName"), num);
+            var missionNumber = MissionManager.Instance.FindIndex(this) + 1;
+            return string.Format(Localization.Get("MissKeyName"), missionNumber);
         }
     }
 
@@ -100,8 +100,8 @@ public class PickRaceMode
         if (race.missionType != Constants.MissionType.Erasing && race.missionType != Constants.MissionType.Distance) return;
 
         RaceData raceData = TimeTrialSettings.Instance.GetDistanceData(race.raceColor, race.difficultyStars);
-        float mudiplierMeters = UnityEngine.Random.Range(raceData.minDistance, raceData.maxDistance);
-        float multiplier = mudiplierMeters / raceData.distance;
+        float targetDistance = UnityEngine.Random.Range(raceData.minDistance, raceData.maxDistance);
+        float multiplier = targetDistance / raceData.distance;
 
         Tune(race, raceData, multiplier);
         AddMissionToPick(race, raceData, multiplier, UserActionCategory.BuyCar);
@@ -118,7 +118,7 @@ public class PickRaceMode
         RaceData raceData = TimeTrialSettings.Instance.GetTimeTrialData(race.raceColor, race.difficultyStars);
         // Random.Range with int arguments excludes the upper bound, so the first-star time is 40
         // to 139 seconds. For example, 90 over a base time of 60 gives a multiplier of 1.5.
-        int timeFirstStar = UnityEngine.Random.Range(40, 140); //seconds
+        int timeFirstStar = UnityEngine.Random.Range(RaceData.minTime, RaceData.maxTime); //seconds
         float multiplier = timeFirstStar * 1f / raceData.time;
 
         Tune(race, raceData, multiplier);

@@ -83,8 +83,8 @@ public class RaceMode : MonoBehaviour {
             root.SetActive( false );
                 if ( pickRace.copsEnabled )
                 {
-                    var vector3 = copSlider.gameObject.transform.localPosition;
-                    copSlider.gameObject.transform.localPosition = new Vector3(80, vector3.y, vector3.z);
+                    var position = copSlider.gameObject.transform.localPosition;
+                    copSlider.gameObject.transform.localPosition = new Vector3(80, position.y, position.z);
                 }
                 return;
         }
@@ -198,23 +198,23 @@ public class RaceMode : MonoBehaviour {
     public static int Stars {
         get {
             Race race = DataModel.RaceManager.CurrentRace;
-            var userAction = Race.pickRaceMode;
+            var pickMode = Race.pickRaceMode;
             var stars = 0;
-            if ( userAction == null ) {
+            if ( pickMode == null ) {
                 return 0;
             }
-            if (userAction.missionType == Constants.MissionType.Erasing) {
+            if (pickMode.missionType == Constants.MissionType.Erasing) {
                 stars = 1;
-            } else if ( race.Distance >= userAction.kilometers ) {
+            } else if ( race.Distance >= pickMode.kilometers ) {
 	            stars++;
 	        }
-	        if ( !failedTime && race.Distance >= userAction.kilometers ) {
+	        if ( !failedTime && race.Distance >= pickMode.kilometers ) {
 	            stars++;
 	        }
             if ( stars == 0 ) {
                 return 0;
             }
-            List<UserAction> actions = userAction.userAction;
+            List<UserAction> actions = pickMode.userAction;
             if ( actions.Count == 0 ) {
                 stars = 3;
             }
