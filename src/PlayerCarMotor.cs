@@ -125,20 +125,20 @@ public class PlayerCarMotor : MonoBehaviourExt
 
     void CheckBorders()
     {
-        // Crossing the spline direction with up gives the left side, so -v is the right side.
-        Vector3 v = Vector3.Cross(control.splineDirection, Vector3.up);
+        // Crossing the spline direction with up gives the left side, so -left is the right side.
+        Vector3 left = Vector3.Cross(control.splineDirection, Vector3.up);
 
-        int n = -1;
+        int layerMask = -1;
         // Every layer except borderLayer; masking with 31 keeps the shift within 0..31.
-        n &= ~(1 << (borderLayer & 31));
+        layerMask &= ~(1 << (borderLayer & 31));
 
 
         Vector3 fromPlayer = control.transform.position;
         // The rays start at a fixed height of 0.5 whatever the car's height.
         fromPlayer.y = 0.5f;
 
-        bool hitR = Physics.Raycast(fromPlayer, -v, out hitRight, 1000, n);
-        bool hitL = Physics.Raycast(fromPlayer, v, out hitLeft, 1000, n);
+        bool hitR = Physics.Raycast(fromPlayer, -left, out hitRight, 1000, layerMask);
+        bool hitL = Physics.Raycast(fromPlayer, left, out hitLeft, 1000, layerMask);
 
         // Left is tested first, so when both sides are at or over 22.5 only the left revive runs.
         if ( hitLeft.distance >= 22.5f)

@@ -141,7 +141,7 @@ public class ScrollViewLoader : MonoBehaviour
         centerObject.SetActive( currentItems.Count > 0 );
     }
 
-    int GetObjectByIndex( GameObject go )
+    int GetIndexOfObject( GameObject go )
     {
         for( var index = 0; index < currentItems.Count; index++ )
         {
@@ -165,7 +165,7 @@ public class ScrollViewLoader : MonoBehaviour
     /// </summary>
     public void MoveNext( bool forward )
     {
-        int index = GetObjectByIndex( gridRoot.centeredObject );
+        int index = GetIndexOfObject( gridRoot.centeredObject );
         if( index == -1 )
         {
             return;

@@ -55,12 +55,12 @@ public class TopsLoader : MonoBehaviour
                 // and score. Any missing key or bad type throws and shows the error dialog.
                 Dictionary<string, object> dict = Json.Deserialize(result.value) as Dictionary<string, object>;
 
-                var score = dict["highscores"] as List<object>;
-                var tops = dict["highscore"] as Dictionary<string, object>;
-                int rank = Convert.ToInt32(tops["rank"]);
-                string highScore = tops["highscore"].ToString();
+                var tops = dict["highscores"] as List<object>;
+                var playerScore = dict["highscore"] as Dictionary<string, object>;
+                int rank = Convert.ToInt32(playerScore["rank"]);
+                string highScore = playerScore["highscore"].ToString();
 
-                InitScrollView(score, rank, highScore);
+                InitScrollView(tops, rank, highScore);
 
                     GUIWaiter.Instance.CloseLoading();
                 } catch (Exception e) {
