@@ -21,10 +21,10 @@ public class SensitivityOptions : MonoBehaviour
         changeSence(-1 / 10f);
     }
 
-    private void changeSence(float val)
+    private void changeSence(float step)
     {
         // Steps of 0.1; the UISlider keeps the value within 0–1.
-        slider.value += val;
+        slider.value += step;
         PlayerPrefs.SetFloat("control_sensitivity", slider.value);
     }
 

@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class SetLayer : MonoBehaviour {
     public string LayerName;
-    private int layermask;
+    private int layer;
 
 	void Start () {
-        layermask = LayerMask.NameToLayer(LayerName);
-        gameObject.layer = layermask;
+        layer = LayerMask.NameToLayer(LayerName);
+        gameObject.layer = layer;
 	}
 	
 	/// <summary>
 	/// Puts the layer back each frame if something else changed it.
 	/// </summary>
 	void Update () {
-        if (gameObject.layer != layermask)
-            gameObject.layer = layermask;
+        if (gameObject.layer != layer)
+            gameObject.layer = layer;
 	}
 }

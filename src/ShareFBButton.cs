@@ -6,8 +6,6 @@ public class ShareFBButton : MonoBehaviour
     {
         var points = DataModel.RaceManager.CurrentRace.PointsWithBonus;
         // The cast drops the fractional part, e.g. 123.9 points are shared as 123.
-        var pointsI = (int)points;
-
-        FBUtil.ShareResult(pointsI);
+        FBUtil.ShareResult((int)points);
     }
 }

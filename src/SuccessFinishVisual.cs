@@ -32,13 +32,13 @@ public class SuccessFinishVisual : IAnimation
 		
 		// Простая инициализация
 		timer = 0;
-		attempts = 0;
+		starsShown = 0;
 		calledFinish = false;
 		
 		FinishCameraEnabler.Instance.Activate();
 	}
 	
-	bool go;
+	bool started;
 	public override void StartAnimation ()
 	{
 		bool starMission = Race.pickRaceMode.starMission;
@@ -54,26 +54,26 @@ public class SuccessFinishVisual : IAnimation
 		    Activate(stars, starMission);
 		}
 		
-		go = true;
+		started = true;
 	}
 	
 	float timer;
-	int attempts = 0;
+	int starsShown = 0;
 	bool calledFinish;
 	void Update()
 	{
-		if (!go) return;
+		if (!started) return;
 		
 		timer += Time.unscaledDeltaTime;
-		if (attempts < starsEarned) {
+		if (starsShown < starsEarned) {
 			// One star every second of unscaled time, so the animation still runs while paused;
 			// finishes once after the last star.
 			if (timer >= 1) {
-				finishManager.SetStar(attempts);
+				finishManager.SetStar(starsShown);
 				
 				// Сброс таймера
 				timer = 0;
-				attempts++;
+				starsShown++;
 			}
 		}
 		else if (!calledFinish) {

@@ -106,12 +106,12 @@ public static class SystemExtensions
     /// Round-trips through BinaryFormatter, so T and everything it references must be marked
     /// [Serializable].
     /// </summary>
-    public static T DeepClone<T>(this T a)
+    public static T DeepClone<T>(this T source)
     {
         using(MemoryStream stream = new MemoryStream())
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            formatter.Serialize(stream, a);
+            formatter.Serialize(stream, source);
             stream.Position = 0;
             return (T) formatter.Deserialize(stream);
         }

@@ -27,7 +27,7 @@ public class UseBrakeNotification : MonoBehaviour
 
 		// Fades alpha to zero linearly over appearTime seconds, then hides the sprite.
 		HOTween.To (useBrakes, appearTime, new TweenParms () 
-		           .Prop ("alpha", (object)0)
+		           .Prop ("alpha", 0)
 		           .Ease(EaseType.Linear)
 		           .OnComplete ((data) => {
 			useBrakes.gameObject.SetActive (false);
