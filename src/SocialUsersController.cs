@@ -15,9 +15,9 @@ public class SocialUsersController
     public void LoadUsers(IEnumerable<object> data)
     {
         var ids = new List<string>();
-        foreach (object d in data)
+        foreach (object entry in data)
         {
-            var id = GetId(d as Dictionary<string, object>);
+            var id = GetId(entry as Dictionary<string, object>);
             if(!string.IsNullOrEmpty(id))
                 ids.Add(id);
         }

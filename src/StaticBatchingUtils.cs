@@ -258,10 +258,10 @@ public class StaticBatchingItem
 			// Result meshes
 			List<Mesh> result = new List<Mesh>();
 
-            foreach (var x in items)
+            foreach (var cell in items)
             {
                 // In edit mode a null parent is passed, and no GameObjects are created.
-                result.AddRange(x.Value.Batch(Application.isPlaying ? root.transform : null, key, x.Key));
+                result.AddRange(cell.Value.Batch(Application.isPlaying ? root.transform : null, key, cell.Key));
             }
 			
 			// Apply layers
@@ -327,21 +327,21 @@ public class StaticBatchingItem
 
                 List<Mesh> meshes = new List<Mesh>();
                 
-                foreach (var x in items)
+                foreach (var instances in items)
                 {
                     MeshFilter filter = null;
                     if (Application.isPlaying)
                     {
-                        GameObject obj = new GameObject("BatchingItem_" + itemKey + "_" + count);
-                        obj.transform.parent = root;
-                        obj.transform.localScale = Vector3.one;
-                        filter = obj.AddComponent<MeshFilter>();
-                        MeshRenderer renderer = obj.AddComponent<MeshRenderer>();
+                        GameObject batchObject = new GameObject("BatchingItem_" + itemKey + "_" + count);
+                        batchObject.transform.parent = root;
+                        batchObject.transform.localScale = Vector3.one;
+                        filter = batchObject.AddComponent<MeshFilter>();
+                        MeshRenderer renderer = batchObject.AddComponent<MeshRenderer>();
                         renderer.sharedMaterial = key;
                     }
 
                     Mesh mesh = new Mesh();
-                    mesh.CombineMeshes(x.ToArray());
+                    mesh.CombineMeshes(instances.ToArray());
                     mesh.RecalculateBounds();
                     // Normals are recalculated from the geometry, which replaces the normals from
                     // the source meshes.
