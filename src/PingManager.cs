@@ -37,9 +37,9 @@ void Parse(string text)
         foreach (var update in updatesList)
         {
             var pair = update as List<object>;
-            var dictionary = Json.Deserialize(pair[1] as string) as Dictionary<string, object>;
+            var arguments = Json.Deserialize(pair[1] as string) as Dictionary<string, object>;
 
-            PromocodeManager.ApplyAction(pair[0].ToString(), dictionary);
+            PromocodeManager.ApplyAction(pair[0].ToString(), arguments);
         }
     }
     catch (Exception e)

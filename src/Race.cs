@@ -165,9 +165,9 @@ public class Race
 		get
 		{
 			// Example: 2 seconds on a rank-4 car gives 30^1.2 ≈ 59.3, times 0.2 = 11.
-			var tempTime = Math.Pow((this.TimeOnLane * 15f),1.2f);
-			double rank = ((int)car.rank / 20.0);
-			ObscuredInt money = (int)(rank * tempTime);
+			var scaledTime = Math.Pow((this.TimeOnLane * 15f),1.2f);
+			double rankFactor = ((int)car.rank / 20.0);
+			ObscuredInt money = (int)(rankFactor * scaledTime);
 			return money;
 		}
 	}
