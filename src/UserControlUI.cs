@@ -10,8 +10,7 @@ public class UserControlUI : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{
-	    var time = Constants.Default.controllType;
-	    if (time != type)
+	    if (Constants.Default.controllType != type)
 		{
 		    this.gameObject.SetActive(false);
 		    return;

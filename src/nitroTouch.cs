@@ -58,10 +58,9 @@ public class nitroTouch : MonoBehaviour
 		{
 			control = LocalPlayer.instance.motor.control;
 			sound = control.GetComponent<CarSound>();
-			var nitro = nitroVal;
 
 			// A value of zero or less disables the button and hides the bar.
-			isDisabled = nitro <= 0;
+			isDisabled = nitroVal <= 0;
 			
 			if (isDisabled)
 			{
@@ -74,8 +73,8 @@ public class nitroTouch : MonoBehaviour
                 Bar.enabled = true;
 			}
 			// Kept as the full-bar reference for the fill ratio.
-			this.initialNitroCount = nitro;
-            this.nitro = nitro;
+			this.initialNitroCount = nitroVal;
+            this.nitro = nitroVal;
 		}
     }
 
