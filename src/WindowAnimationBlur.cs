@@ -108,9 +108,9 @@ public class WindowAnimationBlur : WindowAnimation {
 		// topmost other post-effect window.
 		var idx = Windows.GetCountCreatedWithPostEffect();
 		if (idx > 0) {
-			var comp = Windows.GetWindowWithPostEffect(idx - 1, window);
-			if (comp != null) {
-				this.SetEffect(this.blurComponentSecond, comp.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
+			var windowBelow = Windows.GetWindowWithPostEffect(idx - 1, window);
+			if (windowBelow != null) {
+				this.SetEffect(this.blurComponentSecond, windowBelow.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
 			} else {
 				// With no post-effect window below, the second blur is cleared at once.
 				this.blurComponentSecond.blurSize = 0f;
@@ -128,9 +128,9 @@ public class WindowAnimationBlur : WindowAnimation {
 		this.SetEffect(this.blurComponentFirst, window.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
 		var idx = Windows.GetCountCreatedWithPostEffect();
 		if (idx > 0) {
-			var comp = Windows.GetWindowWithPostEffect(idx - 1, window);
-			if (comp != null) {
-				this.SetEffect(this.blurComponentSecond, comp.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 0f, 1f);
+			var windowBelow = Windows.GetWindowWithPostEffect(idx - 1, window);
+			if (windowBelow != null) {
+				this.SetEffect(this.blurComponentSecond, windowBelow.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 0f, 1f);
 			} else {
 				this.blurComponentSecond.blurSize = 0f;
 				this.blurComponentSecond.enabled = false;

@@ -106,9 +106,9 @@ public class WindowAnimationGrayscale : WindowAnimation {
 		// down.
 		var idx = Windows.GetCountCreatedWithPostEffect();
 		if (idx > 0) {
-			var comp = Windows.GetWindowWithPostEffect(idx - 1, window);
-			if (comp != null) {
-				this.SetEffect(this.grayscaleComponentSecond, comp.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
+			var windowBelow = Windows.GetWindowWithPostEffect(idx - 1, window);
+			if (windowBelow != null) {
+				this.SetEffect(this.grayscaleComponentSecond, windowBelow.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
 			} else {
 				// With nothing below, the second effect is reset at once.
 				this.grayscaleComponentSecond.strength = 0f;
@@ -128,9 +128,9 @@ public class WindowAnimationGrayscale : WindowAnimation {
 		this.SetEffect(this.grayscaleComponentFirst, window.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 1f, 0f);
 		var idx = Windows.GetCountCreatedWithPostEffect();
 		if (idx > 0) {
-			var comp = Windows.GetWindowWithPostEffect(idx - 1, window);
-			if (comp != null) {
-				this.SetEffect(this.grayscaleComponentSecond, comp.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 0f, 1f);
+			var windowBelow = Windows.GetWindowWithPostEffect(idx - 1, window);
+			if (windowBelow != null) {
+				this.SetEffect(this.grayscaleComponentSecond, windowBelow.camera.depth - Windows.GetDepthStep() / 2f, time, tweener, 0f, 1f);
 			} else {
 				this.grayscaleComponentSecond.strength = 0f;
 				this.grayscaleComponentSecond.enabled = false;
