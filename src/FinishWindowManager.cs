@@ -38,7 +38,7 @@ public class FinishWindowManager : MonoBehaviour {
     }   
 
 	/// <summary>
-	/// index indexes stars, so it must be in range of the array; each call also spawns an effect,
+	/// index must be in range of the stars array; each call also spawns an effect,
 	/// plays a sound and shakes the background.
 	/// </summary>
 	public void SetStar(int index)
