@@ -125,7 +125,7 @@ public class StaticBatchingItem
 			Vector3 position = renderer.bounds.center;
 			
 			// Create grid
-			Vector2 grid = withGrid ? new Vector2(Mathf.RoundToInt(position.x / (float)stepX) * stepX, Mathf.RoundToInt(position.z / (float)stepY) * stepY) : Vector2.zero;
+			Vector2 grid = withGrid ? new Vector2(Mathf.RoundToInt(position.x / stepX) * stepX, Mathf.RoundToInt(position.z / stepY) * stepY) : Vector2.zero;
 
 			
 			// Get mesh filter component
